@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Xml;
-using AndroidTools;
 
 public class Brush : MonoBehaviour {
 
