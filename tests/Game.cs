@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Unity's part for the tests: a fresh scene and save folder, and the objects a scene would hold, built by hand.
+public abstract class Game : IDisposable
+{
+	protected readonly string dir = Path.Combine(Path.GetTempPath(), "jump-" + Guid.NewGuid().ToString("N"));
+
+	protected Game()
+	{
+		Host.Reset(dir);
+		Host.Quiet = true;
+		GameObjectPool.GetInstance().Clear();
+	}
+
+	public void Dispose() => Directory.Delete(dir, true);
+
+	// The first scene, as the example plays it: FontTransform creates or refreshes the save, then loads "index".
+	protected static void Boot()
+	{
+		Obj("GameSound").AddComponent<AudioSource>();
+		Obj("start").AddComponent<FontTransform>();
+		Host.Frame();
+	}
+
+	protected static string Save(string name) => ToolXML.ReadXml(name);
+	protected static void Set(string name, object value) => ToolXML.UpdateFreeXml(name, value.ToString());
+
+	protected static GameObject Obj(string name, GameObject parent = null, bool active = true)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		go.SetActive(active);
+		return go;
+	}
+	protected static T Add<T>(string name, GameObject parent = null) where T : Component => Obj(name, parent).AddComponent<T>();
+	protected static tk2dTextMesh Text(string name, string text = "", GameObject parent = null)
+	{
+		var t = Add<tk2dTextMesh>(name, parent);
+		t.text = text;
+		return t;
+	}
+	// A sprite with blank placeholder art of the given size.
+	protected static GameObject Sprite(string name, float w = 10, float h = 10, GameObject parent = null)
+	{
+		var go = Obj(name, parent);
+		go.AddComponent<tk2dSprite>();
+		go.AddComponent<MeshRenderer>().size = new Vector3(w, h, 0);
+		return go;
+	}
+	protected static tk2dUIItem Button(string name, GameObject target = null, string method = null, GameObject parent = null)
+	{
+		var item = Add<tk2dUIItem>(name, parent);
+		item.gameObject.AddComponent<BoxCollider>();
+		item.sendMessageTarget = target;
+		item.SendMessageOnClickMethodName = method ?? name;
+		return item;
+	}
+	protected static void Click(string name) => GameObject.Find(name).GetComponent<tk2dUIItem>().SimulateClick();
+	protected static string Shown(string name) => GameObject.Find(name).GetComponent<tk2dTextMesh>().shownText;
+	protected static bool Active(GameObject go) => go.activeSelf;
+	protected static T Prefab<T>(string name, T asset) where T : UnityEngine.Object => Host.Register(name, asset);
+	protected static void Sounds(params string[] names)
+	{
+		foreach (var n in names) Host.Register(n, new AudioClip());
+	}
+}
