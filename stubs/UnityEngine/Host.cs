@@ -122,7 +122,7 @@ namespace UnityEngine
 				go.transform.Attach(null);
 				foreach (var g in go.Tree().ToList())
 				{
-					foreach (var c in g.components) DestroyNow(c);
+					foreach (var c in g.components.ToList()) DestroyNow(c);
 					g.destroyed = true;
 					scene.Remove(g);
 				}
