@@ -15,6 +15,7 @@ public abstract class Game : IDisposable
 		Host.Reset(dir);
 		Host.Quiet = true;
 		GameObjectPool.GetInstance().Clear();
+		AndroidTools.Instance.AnswerNextPayAs(null);
 	}
 
 	public void Dispose() => Directory.Delete(dir, true);
