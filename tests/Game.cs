@@ -30,6 +30,14 @@ public abstract class Game : IDisposable
 
 	protected static string Save(string name) => ToolXML.ReadXml(name);
 	protected static void Set(string name, object value) => ToolXML.UpdateFreeXml(name, value.ToString());
+	// The stars of a chapter in the save, as the settlement would have written them.
+	protected static void Stars(string chapter, string stars)
+	{
+		var doc = new System.Xml.XmlDocument();
+		doc.Load(Path.Combine(Host.DataPath, "userinfo.xml"));
+		doc.SelectSingleNode("userinfo/xing[@id='" + chapter + "']").InnerText = stars;
+		doc.Save(Path.Combine(Host.DataPath, "userinfo.xml"));
+	}
 
 	protected static GameObject Obj(string name, GameObject parent = null, bool active = true)
 	{

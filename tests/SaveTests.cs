@@ -54,7 +54,7 @@ public class SaveTests : Game
 	{
 		Boot();
 		Assert.Equal(new[] { "0" }, ToolXML.ReadXing("1"));
-		ToolXML.UpdateFreeXml("xing[@id='2']", "0,3,1");
+		Stars("2", "0,3,1");
 		Assert.Equal("3", ToolXML.ReadXing("2")[1]);
 		Assert.Equal(3, ToolXML.ReadXing("2").Length);
 		Assert.Single(ToolXML.ReadXing("1"));

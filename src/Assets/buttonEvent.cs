@@ -94,6 +94,7 @@ public class buttonEvent : MonoBehaviour {
         x = transform.eulerAngles.y;
         userGold = GameObject.Find("userGold");
         gold = int.Parse(GameObject.Find("userGold").GetComponent<tk2dTextMesh>().text);
+        cor = GameObject.Find("gold_1").GetComponent<tk2dTextMesh>().color;
         //技能价格数组
         for (int i = 1; i <= 5; i++ )
         {

@@ -14,8 +14,12 @@ public static class ToolXML {
 	}
 	//读取一个节点的值，没有该节点时为null
 	public static string ReadXml(string name){
-		XmlNode node = Load().SelectSingleNode("userinfo/" + name);
-		return node == null ? null : node.InnerText;
+		foreach (XmlElement xe in Load().SelectSingleNode("userinfo").ChildNodes) {
+			if (xe.Name == name) {
+				return xe.InnerText;
+			}
+		}
+		return null;
 	}
 	//按顺序读取所有节点的值
 	public static string[] ReadFreeXml(){
@@ -28,13 +32,21 @@ public static class ToolXML {
 	}
 	//读取某一大关的星星，下标n为第n关的星数
 	public static string[] ReadXing(string id){
-		return Load().SelectSingleNode("userinfo/xing[@id='" + id + "']").InnerText.Split(',');
+		foreach (XmlElement xe in Load().SelectSingleNode("userinfo").ChildNodes) {
+			if (xe.Name == "xing" && xe.GetAttribute("id") == id) {
+				return xe.InnerText.Split(',');
+			}
+		}
+		return new string[0];
 	}
 	//节点的值加上num
 	public static void UpdateXml(string name, int num){
 		XmlDocument xmlDoc = Load();
-		XmlNode node = xmlDoc.SelectSingleNode("userinfo/" + name);
-		node.InnerText = (int.Parse(node.InnerText) + num) + "";
+		foreach (XmlElement xe in xmlDoc.SelectSingleNode("userinfo").ChildNodes) {
+			if (xe.Name == name) {
+				xe.InnerText = (int.Parse(xe.InnerText) + num) + "";
+			}
+		}
 		xmlDoc.Save(filepath);
 	}
 	public static void UpdateFreeXml(string name, int value){
@@ -43,7 +55,11 @@ public static class ToolXML {
 	//节点的值设为value
 	public static void UpdateFreeXml(string name, string value){
 		XmlDocument xmlDoc = Load();
-		xmlDoc.SelectSingleNode("userinfo/" + name).InnerText = value;
+		foreach (XmlElement xe in xmlDoc.SelectSingleNode("userinfo").ChildNodes) {
+			if (xe.Name == name) {
+				xe.InnerText = value;
+			}
+		}
 		xmlDoc.Save(filepath);
 	}
 	//体力每15分钟恢复1点，最多恢复到6点
