@@ -57,6 +57,7 @@ public class MenuTests : Game
 		Assert.True(menu.shopPint.activeSelf);
 		Assert.Null(Host.LoadedLevel);
 		GameObject.Find("menu").SendMessage("beginOnce");
+		Host.Frame();
 		Assert.True(menu.Loading.activeSelf);
 		Assert.Equal("daguanaka", Host.LoadedLevel);
 		Assert.Equal("0", Save("xuanguan"));

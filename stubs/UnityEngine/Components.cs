@@ -55,9 +55,11 @@ namespace UnityEngine
 	public sealed class AsyncOperation : YieldInstruction
 	{
 		readonly string level;
+		readonly int startFrame = Time.frameCount;
 		internal AsyncOperation(string level) { this.level = level; }
 		public bool isDone { get; private set; }
-		public float progress => isDone ? 1f : 0.9f;
+		// Loading takes one frame, then waits at 0.9 for allowSceneActivation, as Unity's does.
+		public float progress => isDone ? 1f : Time.frameCount > startFrame ? 0.9f : 0f;
 		public bool allowSceneActivation
 		{
 			set
