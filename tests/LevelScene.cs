@@ -22,12 +22,13 @@ public abstract class LevelGame : Game
 	static void Prefabs()
 	{
 		foreach (var (name, tag) in new[] { ("tiaoban", "ground"), ("xiaoban", "ground"), ("arrow", "arrow"), ("kulou", null),
-			("aijiBG1", null), ("aijiBG2", null), ("gubaoBG", null), ("jinglBG", null), ("baoshi", null), ("star3", null),
+			("aijiBG1", null), ("aijiBG2", null), ("gubaoBG", null), ("jinglBG", null), ("baoshi", null),
 			("adorn", null), ("zuanshi", "zuanshi"), ("jinbi", "coin"), ("du", "du"), ("citie", "citie"), ("san", "san"),
 			("compass", null), ("dunpai", "dunpai"), ("yunduo", "yunduo") })
 			Prefab(name, Art(name, tag: tag));
 		((GameObject)Resources.Load("yunduo")).AddComponent<yunMove>();
 		Prefab("guaiwu", Art("guaiwu", 40, 40)).AddComponent<MoveGuaiwu>();
+		Prefab("star3", Sprite("star3")).AddComponent<moveFreeRota>();
 		var dan = Art("dan", 30, 30);
 		Art("anim", 10, 10, parent: dan);
 		Art("piece", 10, 10, parent: dan.transform.GetChild(0).gameObject);

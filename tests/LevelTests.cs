@@ -262,6 +262,12 @@ public class PropTests : LevelGame
 		Assert.True(control.yao.activeSelf);
 		Assert.Equal(11, control.upSpeed);
 		Assert.Equal("0", Save("daliwan"));
+		var trail = GameObject.Find("rightDir").transform;
+		Host.Frames(130);
+		var returned = trail.Cast<Transform>().Where(t => !t.gameObject.activeSelf).ToList();
+		Assert.NotEmpty(returned);
+		Host.Frames(100);
+		Assert.Contains(returned, t => t.gameObject.activeSelf);
 		role.SendMessage("method_xingyun");
 		Assert.Equal(3, GameObject.Find("test").transform.childCount);
 		Assert.Equal("0", Save("xingyun"));

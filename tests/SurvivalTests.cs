@@ -136,6 +136,10 @@ public class SurvivalTests : LevelGame
 		Assert.True(GameObject.Find("daojus").transform.childCount > 0);
 		Assert.True(GameObject.Find("bgGrounds").transform.childCount > 1);
 		Assert.True(GameObject.Find("bg3").transform.childCount > 1);
+		var meteor = Instantiate("xing");
+		meteor.transform.position = role.transform.position + new Vector3(0, 3000, 0);
+		Host.Frame();
+		Assert.False(meteor.activeSelf);
 		role.transform.position += new Vector3(0, 6000, 0);
 		run.NewGame = false;
 		Host.Frames(200);
