@@ -23,10 +23,16 @@ public class LevelTests : LevelGame
 		Assert.Equal(new Vector3(640, 3300, 4), GameObject.FindWithTag("zuanshi").transform.position);
 		Assert.Equal(3, GameObject.Find("jinbis").transform.childCount);
 		Assert.Null(GameObject.Find("key"));
+		Assert.Contains(GameObject.Find("tiaobans").transform.Cast<Transform>(), t => t.FindChild("adorn(Clone)") != null);
 		float x = Floor("piaoyou1").transform.position.x;
 		Host.Frames(10);
 		Assert.True(Floor("piaoyou1").transform.position.x > x);
 		Assert.Empty(Host.Errors);
+		Host.Reset(dir);
+		Level(1, 9);
+		var walk = Enumerable.Range(0, 150).Select(i => { Host.Frame(); return Floor("guaiwu").transform.position.x; }).ToList();
+		Assert.Equal(860, walk.Max(), 0);
+		Assert.Equal(760, walk.Min(), 0);
 	}
 
 	[Fact]
@@ -74,6 +80,12 @@ public class LevelTests : LevelGame
 		Host.Press(KeyCode.A);
 		Host.Frames(10);
 		Assert.True(role.transform.position.x < x);
+		Host.Press(KeyCode.Mouse0);
+		Host.Frame();
+		Assert.Equal(1, control.jumpCount);
+		Host.Frames(5);
+		Assert.True(control.smoke.transform.localScale.x > 0);
+		Assert.True(control.smoke.GetComponent<tk2dSprite>().color.a < 1);
 	}
 
 	[Fact]

@@ -135,7 +135,10 @@ public class SurvivalTests : LevelGame
 		Assert.True(GameObject.Find("stars").transform.Cast<Transform>().All(t => t.position.y >= 0));
 		Assert.True(GameObject.Find("daojus").transform.childCount > 0);
 		Assert.True(GameObject.Find("bgGrounds").transform.childCount > 1);
-		Assert.True(GameObject.Find("bg3").transform.childCount > 1);
+		var far = GameObject.Find("bg3").transform.GetChild(1);
+		float x = far.position.x;
+		Host.Frame();
+		Assert.NotEqual(x, far.position.x);
 		var meteor = Instantiate("xing");
 		meteor.transform.position = role.transform.position + new Vector3(0, 3000, 0);
 		Host.Frame();

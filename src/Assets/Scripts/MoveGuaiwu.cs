@@ -13,7 +13,8 @@ public class MoveGuaiwu : MonoBehaviour {
 
 	void Update () {
 		transform.localPosition += Vector3.right * dir * speed * Time.deltaTime;
-		if ((transform.localPosition.x - startX) * dir >= distance || (transform.localPosition.x - startX) * dir < 0) {
+		float walked = transform.localPosition.x - startX;
+		if ((dir > 0 && walked >= distance) || (dir < 0 && walked <= 0)) {
 			dir *= -1;
 			transform.eulerAngles = new Vector3(0, dir > 0 ? 0 : 180, 0);
 		}
