@@ -71,10 +71,5 @@ public abstract class Game : IDisposable
 	}
 	protected static void Click(string name) => GameObject.Find(name).GetComponent<tk2dUIItem>().SimulateClick();
 	protected static string Shown(string name) => GameObject.Find(name).GetComponent<tk2dTextMesh>().shownText;
-	protected static bool Active(GameObject go) => go.activeSelf;
 	protected static T Prefab<T>(string name, T asset) where T : UnityEngine.Object => Host.Register(name, asset);
-	protected static void Sounds(params string[] names)
-	{
-		foreach (var n in names) Host.Register(n, new AudioClip());
-	}
 }

@@ -24,9 +24,7 @@ namespace UnityEngine
 
 		public static string DataPath = "save";
 		public static string LoadedLevel;
-		public static Action<string> LevelLoaded;
 		public static bool QuitRequested, Quiet;
-		public static Vector3 Acceleration;
 		// Every exception a script threw in a frame, a message or a coroutine (logged, and the frame goes on).
 		public static readonly List<Exception> Errors = new List<Exception>();
 
@@ -48,9 +46,7 @@ namespace UnityEngine
 			Directory.CreateDirectory(dataPath);
 			PlayerPrefs.Forget();
 			LoadedLevel = null;
-			LevelLoaded = null;
 			QuitRequested = false;
-			Acceleration = Vector3.zero;
 			Time.time = 0;
 			Time.frameCount = 0;
 			Time.timeScale = 1;

@@ -42,12 +42,11 @@ namespace UnityEngine
 		public static string persistentDataPath => Host.DataPath;
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static int targetFrameRate { get; set; }
-		// Records the level asked for and tells the host; the host builds the next scene if it wants one.
+		// Records the level asked for in Host.LoadedLevel; the host builds the next scene if it wants one.
 		public static void LoadLevel(string name)
 		{
 			Debug.Log("LoadLevel " + name);
 			Host.LoadedLevel = name;
-			Host.LevelLoaded?.Invoke(name);
 		}
 		public static AsyncOperation LoadLevelAsync(string levelName) => new AsyncOperation(levelName);
 		public static void Quit() => Host.QuitRequested = true;
@@ -56,7 +55,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKey(KeyCode key) => Host.keys.Contains(key);
-		public static Vector3 acceleration => Host.Acceleration;
+		// No tilt sensor: the platform is not Android, so the scripts read the keys instead.
+		public static Vector3 acceleration => Vector3.zero;
 	}
 
 	// Kept in the file "playerprefs" under persistentDataPath.
