@@ -82,7 +82,7 @@ namespace UnityEngine
 			foreach (var mb in Live())
 				if (!mb.started) { mb.started = true; Message(mb, "Start"); }
 			foreach (var name in new[] { "FixedUpdate", "Update" })
-				foreach (var mb in Live()) if (mb.started) Message(mb, name);
+				foreach (var mb in Live()) if (mb.started && Live(mb)) Message(mb, name);
 			foreach (var c in coroutines.ToList())
 			{
 				if (c.done) continue;
@@ -96,11 +96,11 @@ namespace UnityEngine
 					r.next += r.rate;
 					Invoke(r.owner, r.method, null, false);
 				}
-			foreach (var mb in Live()) if (mb.started) Message(mb, "LateUpdate");
+			foreach (var mb in Live()) if (mb.started && Live(mb)) Message(mb, "LateUpdate");
 			while (events.Count > 0)
 			{
 				Event.current = events.Dequeue();
-				foreach (var mb in Live()) if (mb.started) Message(mb, "OnGUI");
+				foreach (var mb in Live()) if (mb.started && Live(mb)) Message(mb, "OnGUI");
 			}
 			Event.current = null;
 			foreach (var o in doomed.ToList()) DestroyNow(o);
