@@ -28,7 +28,7 @@ public class timeUi : MonoBehaviour {
 				clearState = 2;
 				control.point_Back.SetActive(false);
 				Destroy(control.point_Back.GetComponent<WinStyle>());
-				GameObject.Find("role").GetComponent<Gold_Scrip>().jiesuan.SetActive(true);
+				control.GetComponent<Gold_Scrip>().jiesuan.SetActive(true);
 			}
 			return;
 		}
