@@ -12,14 +12,19 @@ public static class ToolXML {
 		xmlDoc.Load(filepath);
 		return xmlDoc;
 	}
-	//读取一个节点的值，没有该节点时为null
-	public static string ReadXml(string name){
-		foreach (XmlElement xe in Load().SelectSingleNode("userinfo").ChildNodes) {
+	//按名字找节点，没有时为null
+	private static XmlElement Find(XmlDocument xmlDoc, string name){
+		foreach (XmlElement xe in xmlDoc.SelectSingleNode("userinfo").ChildNodes) {
 			if (xe.Name == name) {
-				return xe.InnerText;
+				return xe;
 			}
 		}
 		return null;
+	}
+	//读取一个节点的值，没有该节点时为null
+	public static string ReadXml(string name){
+		XmlElement xe = Find(Load(), name);
+		return xe == null ? null : xe.InnerText;
 	}
 	//按顺序读取所有节点的值
 	public static string[] ReadFreeXml(){
@@ -42,12 +47,11 @@ public static class ToolXML {
 	//节点的值加上num
 	public static void UpdateXml(string name, int num){
 		XmlDocument xmlDoc = Load();
-		foreach (XmlElement xe in xmlDoc.SelectSingleNode("userinfo").ChildNodes) {
-			if (xe.Name == name) {
-				xe.InnerText = (int.Parse(xe.InnerText) + num) + "";
-			}
+		XmlElement xe = Find(xmlDoc, name);
+		if (xe != null) {
+			xe.InnerText = (int.Parse(xe.InnerText) + num) + "";
+			xmlDoc.Save(filepath);
 		}
-		xmlDoc.Save(filepath);
 	}
 	public static void UpdateFreeXml(string name, int value){
 		UpdateFreeXml(name, value + "");
@@ -55,12 +59,11 @@ public static class ToolXML {
 	//节点的值设为value
 	public static void UpdateFreeXml(string name, string value){
 		XmlDocument xmlDoc = Load();
-		foreach (XmlElement xe in xmlDoc.SelectSingleNode("userinfo").ChildNodes) {
-			if (xe.Name == name) {
-				xe.InnerText = value;
-			}
+		XmlElement xe = Find(xmlDoc, name);
+		if (xe != null) {
+			xe.InnerText = value;
+			xmlDoc.Save(filepath);
 		}
-		xmlDoc.Save(filepath);
 	}
 	//体力每15分钟恢复1点，最多恢复到6点
 	public static void UpdatePower(){
