@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -68,6 +69,12 @@ public abstract class Game : IDisposable
 		item.sendMessageTarget = target;
 		item.SendMessageOnClickMethodName = method ?? name;
 		return item;
+	}
+	// The inspector's links: every GameObject field still empty gets an inactive object of its name.
+	protected static void Inspector(object script)
+	{
+		foreach (var f in script.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) && f.GetValue(script) == null))
+			f.SetValue(script, Obj(f.Name, active: false));
 	}
 	protected static void Click(string name) => GameObject.Find(name).GetComponent<tk2dUIItem>().SimulateClick();
 	protected static string Shown(string name) => GameObject.Find(name).GetComponent<tk2dTextMesh>().shownText;

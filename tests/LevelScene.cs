@@ -94,8 +94,7 @@ public abstract class LevelGame : Game
 		control.xian = control.yinyue = "";
 		control.smoke = Sprite("smoke");
 		control.smoke.AddComponent<SmokeEff>();
-		foreach (var f in typeof(Control).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.GetValue(control) == null))
-			f.SetValue(control, Obj(f.Name, active: false));
+		Inspector(control);
 		control.san.AddComponent<AudioSource>();
 		control.timeFull.AddComponent<tk2dSpriteAnimator>();
 		foreach (var cz in new[] { control.cz1, control.cz2 }) cz.AddComponent<tk2dUIItem>();

@@ -16,8 +16,7 @@ public class MenuTests : Game
 		before?.Invoke(null);
 		var go = Obj("menu");
 		menu = go.AddComponent<Index1>();
-		foreach (var f in typeof(Index1).GetFields().Where(f => f.FieldType == typeof(GameObject)))
-			f.SetValue(menu, Obj(f.Name, active: false));
+		Inspector(menu);
 		menu.soudOff.SetActive(true);
 		menu.pop.AddComponent<tk2dSprite>();
 		foreach (var cz in new[] { menu.cz1, menu.cz2 })

@@ -10,12 +10,6 @@ public class ShopTests : Game
 	shopScript chapters;
 	buttonEvent props;
 
-	static void Fields(object script, Func<string, GameObject> make)
-	{
-		foreach (var f in script.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) && f.GetValue(script) == null))
-			f.SetValue(script, make(f.Name));
-	}
-
 	void Shop()
 	{
 		var txt = Obj("Txt");
@@ -45,7 +39,7 @@ public class ShopTests : Game
 		chapters.chongzhi = chongzhi;
 		chapters.recharge = recharge;
 		foreach (var n in new[] { "cz1", "cz2", "cz5_1", "cz5_2" }) typeof(shopScript).GetField(n).SetValue(chapters, GameObject.Find(n));
-		Fields(chapters, n => Obj(n, active: false));
+		Inspector(chapters);
 		Text("t", parent: chapters.num1);
 		Text("TextMesh", parent: chapters.num2);
 		Text("TextMesh", parent: chapters.num3);
@@ -69,7 +63,7 @@ public class ShopTests : Game
 		shop = Obj("shop");
 		props = shop.AddComponent<buttonEvent>();
 		foreach (var n in new[] { "cz1", "cz2", "cz5_1", "cz5_2" }) typeof(buttonEvent).GetField(n).SetValue(props, GameObject.Find(n));
-		Fields(props, n => Obj(n, active: false));
+		Inspector(props);
 		props.dice.AddComponent<tk2dSprite>();
 		props.dice.AddComponent<tk2dSpriteAnimator>();
 		props.dice.AddComponent<DiceEff>();

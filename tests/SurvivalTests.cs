@@ -38,8 +38,7 @@ public class SurvivalTests : LevelGame
 		run = role.AddComponent<Control1>();
 		run.role = role;
 		run.NewGame = true;
-		foreach (var f in typeof(Control1).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.GetValue(run) == null))
-			f.SetValue(run, Obj(f.Name, active: false));
+		Inspector(run);
 		run.san.AddComponent<AudioSource>();
 		foreach (var cz in new[] { run.cz1, run.cz2 })
 		{
