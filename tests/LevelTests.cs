@@ -283,6 +283,9 @@ public class PropTests : LevelGame
 		role.SendMessage("method_xingyun");
 		Assert.Equal(3, GameObject.Find("test").transform.childCount);
 		Assert.Equal("0", Save("xingyun"));
+		role.SendMessage("method_xingyun");
+		role.SendMessage("addDaoju");
+		Assert.Equal("1", Save("xingyun"));
 		time.transform.localScale = new Vector3(0.7f, 1, 1);
 		role.SendMessage("method_time");
 		Assert.True(control.timeFull.activeSelf);

@@ -1390,7 +1390,7 @@ this.xingyunCount,
 				this.action = 1;
 				break;
 			case 4:
-				ToolXML.UpdateFreeXml("huoju", 1);
+				ToolXML.UpdateFreeXml("xingyun", 1);
 				this.xingyunCount++;
 				gameObject = GameObject.Find("daoju-1");
 				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.xingyunCount;
