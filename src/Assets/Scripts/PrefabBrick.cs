@@ -120,7 +120,7 @@ public class PrefabBrick : MonoBehaviour
 				xingdan.transform.parent = GameObject.Find ("jinbis").transform;
 				xingdan.tag = "key";
 				xingdan.name = "key";
-				xingdan.transform.position = new Vector3 (Random.Range (180, 2300), Random.Range (80, 1190), 4);
+				xingdan.transform.position = new Vector3 (Random.Range (80, 1190), Random.Range (180, 2300), 4);
 			}
 		}
 		zuanshi=GameObject.Find("zuanshi");
