@@ -13,7 +13,10 @@ public class SurvivalTests : LevelGame
 	{
 		Boot();
 		var star = Prefab("tempStar", Art("tempStar", 30, 30, "star"));
-		star.GetComponent<tk2dSpriteAnimator>().Library = new tk2dSpriteAnimation();
+		star.GetComponent<tk2dSpriteAnimator>().Library = new tk2dSpriteAnimation
+		{
+			clips = Enumerable.Range(1, 5).Select(i => new tk2dSpriteAnimationClip { name = "star" + i, loops = true }).ToArray()
+		};
 		for (int i = 1; i <= 17; i++)
 		{
 			var group = Obj("tempStar" + i);
@@ -132,6 +135,8 @@ public class SurvivalTests : LevelGame
 		Host.Frames(30);
 		Assert.True(Stars(GameObject.Find("stars")) > 10);
 		Assert.True(GameObject.Find("stars").transform.Cast<Transform>().All(t => t.position.y >= 0));
+		var eaten = GameObject.Find("stars").transform.Cast<Transform>().First(t => t.name == "tempStar").gameObject;
+		Touch(eaten);
 		Assert.True(GameObject.Find("daojus").transform.childCount > 0);
 		Assert.True(GameObject.Find("bgGrounds").transform.childCount > 1);
 		var far = GameObject.Find("bg3").transform.GetChild(1);
@@ -150,8 +155,10 @@ public class SurvivalTests : LevelGame
 		EatStars(200);
 		run.NewGame = true;
 		role.transform.position += new Vector3(0, 12000, 0);
-		Host.Frames(60);
+		for (int i = 0; i < 60 && !eaten.activeSelf; i++) Host.Frame();
+		Host.Frames(3);
 		Assert.Contains(pooled, t => t.parent == GameObject.Find("stars").transform && t.gameObject.activeSelf);
+		Assert.True(eaten.activeSelf);
 		Assert.True(GameObject.Find("AIs").transform.childCount > 0);
 		Assert.Empty(Host.Errors);
 	}
@@ -160,12 +167,20 @@ public class SurvivalTests : LevelGame
 	public void FallingOutOfViewPaysTheStarsOutOnceButEscapeOnlyPauses()
 	{
 		Survival();
-		EatStars(30);
+		EatStars(55);
+		var ai = Instantiate("tempStar");
+		ai.tag = "AI";
+		Touch(ai);
+		Host.Frames(5);
 		Host.Press(KeyCode.Escape);
 		Host.Frames(3);
 		Host.Release(KeyCode.Escape);
 		Assert.True(run.stopObj.activeSelf);
 		Assert.Equal(0, Time.timeScale);
+		var flying = GameObject.FindGameObjectsWithTag(null)[0].transform;
+		var at = flying.position;
+		Host.Frames(10);
+		Assert.Equal(at, flying.position);
 		Assert.Equal("150", Save("jinbi"));
 		Click("begin");
 		Assert.Equal(1, Time.timeScale);

@@ -73,7 +73,7 @@ namespace UnityEngine
 			for (int i = 0; i < count; i++) Frame();
 		}
 
-		// One frame: Start, FixedUpdate, Update, coroutines and InvokeRepeating, LateUpdate, OnGUI per queued event, then Destroy.
+		// One frame: Start, FixedUpdate (not while paused), Update, coroutines and InvokeRepeating, LateUpdate, OnGUI per queued event, then Destroy.
 		public static void Frame()
 		{
 			Time.deltaTime = Step * Time.timeScale;
@@ -81,7 +81,7 @@ namespace UnityEngine
 			Time.frameCount++;
 			foreach (var mb in Live())
 				if (!mb.started) { mb.started = true; Message(mb, "Start"); }
-			foreach (var name in new[] { "FixedUpdate", "Update" })
+			foreach (var name in Time.timeScale > 0 ? new[] { "FixedUpdate", "Update" } : new[] { "Update" })
 				foreach (var mb in Live()) if (mb.started && Live(mb)) Message(mb, name);
 			foreach (var c in coroutines.ToList())
 			{
