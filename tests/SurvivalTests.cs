@@ -67,6 +67,13 @@ public class SurvivalTests : LevelGame
 	{
 		for (int i = 0; i < count; i++) Touch(Instantiate("tempStar"));
 	}
+	GameObject HitByAI()
+	{
+		var ai = Instantiate("tempStar");
+		ai.tag = "AI";
+		Touch(ai);
+		return ai;
+	}
 	static GameObject Instantiate(string prefab) => (GameObject)Object.Instantiate(Resources.Load(prefab));
 
 	[Fact]
@@ -89,9 +96,7 @@ public class SurvivalTests : LevelGame
 	{
 		Survival();
 		EatStars(30);
-		var ai = Instantiate("tempStar");
-		ai.tag = "AI";
-		Touch(ai);
+		var ai = HitByAI();
 		Assert.Equal("5", Shown("starCount"));
 		Host.Frames(30);
 		var flying = GameObject.FindGameObjectsWithTag(null);
@@ -100,9 +105,7 @@ public class SurvivalTests : LevelGame
 		Assert.True(ai == null);
 		Touch(Instantiate("dunpai"));
 		Assert.True(run.userdun.activeSelf);
-		ai = Instantiate("tempStar");
-		ai.tag = "AI";
-		Touch(ai);
+		ai = HitByAI();
 		Assert.Equal("5", Shown("starCount"));
 		Assert.False(ai.activeSelf);
 	}
@@ -168,9 +171,7 @@ public class SurvivalTests : LevelGame
 	{
 		Survival();
 		EatStars(55);
-		var ai = Instantiate("tempStar");
-		ai.tag = "AI";
-		Touch(ai);
+		HitByAI();
 		Host.Frames(5);
 		Host.Press(KeyCode.Escape);
 		Host.Frames(3);
