@@ -152,8 +152,9 @@ public class PickupTests : LevelGame
 	{
 		Level(1, 3);
 		Touch(Thing("jinbi", "coin"));
+		Touch(Thing("jinbi", "coin"));
 		Host.Frames(60);
-		Assert.Equal(1, gold.jinbiCount);
+		Assert.Equal(2, gold.jinbiCount);
 		time.transform.localScale = new Vector3(0.5f, 1, 1);
 		var gem = GameObject.Find("baoshi0");
 		Touch(gem);
@@ -161,9 +162,13 @@ public class PickupTests : LevelGame
 		Assert.Equal("addTime", gold.shoushang.GetComponent<tk2dSprite>().CurrentSprite.name);
 		Host.Frame();
 		Assert.True(gem == null);
+		Touch(Thing("jinbi", "coin"));
+		Host.Frames(120);
+		Assert.False(gold.shoushang.activeSelf);
+		Assert.Equal(3, gold.jinbiCount);
 		var bullet = Thing("dan1", "dan");
 		Touch(bullet);
-		Assert.Equal(6, gold.jinbiCount);
+		Assert.Equal(8, gold.jinbiCount);
 		Assert.False(bullet.activeSelf);
 		Touch(Thing("qiu", "qiu"));
 		Assert.True(control.qiu.activeSelf);

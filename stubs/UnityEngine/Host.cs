@@ -87,7 +87,7 @@ namespace UnityEngine
 			{
 				if (c.done) continue;
 				if (c.owner.destroyed || c.owner.go == null || !c.owner.go.inScene) c.done = true;
-				else if (c.child != null ? c.child.done : Time.frameCount >= c.resumeFrame && Time.time >= c.resumeTime) Advance(c);
+				else if (c.child != null ? c.child.done && !c.child.stopped : Time.frameCount >= c.resumeFrame && Time.time >= c.resumeTime) Advance(c);
 			}
 			coroutines.RemoveAll(c => c.done);
 			foreach (var r in invokes.ToList())
@@ -192,7 +192,8 @@ namespace UnityEngine
 			return c;
 		}
 
-		// Runs to the next yield: null or a number waits a frame, WaitForSeconds waits scaled time, a Coroutine waits for its end.
+		// Runs to the next yield: null or a number waits a frame, WaitForSeconds waits scaled time, a Coroutine waits for its end
+		// (as in Unity 4, one that waits on a coroutine stopped by StopCoroutine never resumes).
 		static void Advance(Coroutine c)
 		{
 			try
@@ -213,7 +214,7 @@ namespace UnityEngine
 		internal static void StopCoroutines(MonoBehaviour owner, string method)
 		{
 			foreach (var c in coroutines)
-				if (c.owner == (object)owner && (method == null || c.method == method)) c.done = true;
+				if (c.owner == (object)owner && (method == null || c.method == method)) c.done = c.stopped = true;
 		}
 
 		internal static Object Instantiate(Object original)

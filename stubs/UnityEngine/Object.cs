@@ -78,7 +78,7 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal string method;
-		internal bool done;
+		internal bool done, stopped;
 		internal int resumeFrame;
 		internal float resumeTime;
 		internal Coroutine child;

@@ -177,8 +177,7 @@ public class Gold_Scrip : MonoBehaviour {
             tk2dUIAudioManager.Instance.Play(coinSound);
             if (collider.name == "jinbi") {
                 collider.gameObject.GetComponent<tk2dSpriteAnimator>().Play("jinbiDong");
-                StopCoroutine("WaitAndPrint");
-                yield return StartCoroutine("WaitAndPrint", 1.0f);
+                yield return StartCoroutine(WaitAndPrint(1.0f));
                 jinbiCount++;
             } else {
                 int addTime = time.GetComponent<timeUi>().addTime;
