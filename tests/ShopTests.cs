@@ -46,7 +46,6 @@ public class ShopTests : Game
 		arrow.AddComponent<jiNeng>();
 
 		var brick = Add<tk2dUIItem>("xiaoguan");
-		brick.SendMessageOnClickMethodName = "MyDelegateFunc";
 		brick.gameObject.AddComponent<BoxCollider>();
 		brick.gameObject.AddComponent<tk2dSprite>();
 		foreach (var n in new[] { "lock", "text", "xing1", "xing2", "xing3" }) Obj(n, brick.gameObject);

@@ -169,7 +169,7 @@ public class selectIndex : MonoBehaviour {
 	
 		for(int i=1;i<=25;i++)
 		{
-			GameObject.Find("xiaoguan"+i).GetComponent<tk2dUIItem>().OnClickUIItem += MyDelegateFunc;
+			GameObject.Find(i+"").GetComponent<tk2dUIItem>().OnClickUIItem += MyDelegateFunc;
 		}
 	}
 	
