@@ -276,7 +276,11 @@ public class buttonEvent : MonoBehaviour {
     }
     //摇骰子界面取消
     void Cancle(){
-        ToolXML.UpdateXml(selectProp, 5);
+        if (castNub > 0)
+        {
+            ToolXML.UpdateXml(selectProp, 5);
+        }
+        castNub = 0;
         dice.GetComponent<DiceEff>().state = false;
         shopUI.SetActive(true);
         diceUI.SetActive(false);
