@@ -556,7 +556,7 @@ public class buttonEvent : MonoBehaviour {
     void OnApplicationPause(bool ispause)
     {
         UnityEngine.Debug.Log("OnApplicationPause  " + isPause + "  " + isFocus);
-        if (ispause)                               //暂停
+        if (!ispause)                              //继续
         {
             ToolXML.UpdatePower();
             if (power < 6)
@@ -581,14 +581,14 @@ public class buttonEvent : MonoBehaviour {
                 }
                 StopCoroutine("CountDown");
             }
+            AndroidTools.GetNetUntils.AppResume();
+            UnityEngine.Debug.Log("AppResume");
+        }
+        else
+        {                                                                        //暂停
             AndroidTools.GetNetUntils.AppPause();
             UnityEngine.Debug.Log("AppPause");
             isFocus = true;
-        }
-        else
-        {                                                                        //继续
-            AndroidTools.GetNetUntils.AppResume();
-            UnityEngine.Debug.Log("AppResume");
         }
         isPause = true;
     }

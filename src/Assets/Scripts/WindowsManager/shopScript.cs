@@ -939,10 +939,11 @@ public class shopScript : MonoBehaviour
     void OnApplicationPause(bool ispause)
     {
         Debug.Log("OnApplicationPause  " + isPause + "  " + isFocus);
-        if (ispause == false)
+        if (ispause)
         {
-            AndroidTools.GetNetUntils.AppResume();
-            Debug.Log("AppResume");
+            AndroidTools.GetNetUntils.AppPause();
+            Debug.Log("AppPause");
+            isFocus = true;
         }
         else
         {
@@ -971,9 +972,8 @@ public class shopScript : MonoBehaviour
 
                 StopCoroutine("CountDown");
             }
-            AndroidTools.GetNetUntils.AppPause();
-            Debug.Log("AppPause");
-            isFocus = true;
+            AndroidTools.GetNetUntils.AppResume();
+            Debug.Log("AppResume");
         }
         isPause = true;
     }
