@@ -316,18 +316,18 @@ public class Control1 : MonoBehaviour {
 		lostStar=0;
 	}
 
-	void Move(Transform jibinTransform){
+	void Move(Transform jinbiTransform){
 		wantedHeight=transform.position.y;
-		currentHeight=jibinTransform.position.y;
+		currentHeight=jinbiTransform.position.y;
 		wantedWidth=transform.position.x;
-		currentWidth=jibinTransform.position.x;
+		currentWidth=jinbiTransform.position.x;
 		
 		currentHeight=Mathf.Lerp(currentHeight,wantedHeight,5*Time.deltaTime);
 		currentWidth=Mathf.Lerp(currentWidth,wantedWidth,5*Time.deltaTime);
-		Vector3 pos=jibinTransform.position;
+		Vector3 pos=jinbiTransform.position;
 		pos.y=currentHeight;
 		pos.x=currentWidth;
-		jibinTransform.position=pos;
+		jinbiTransform.position=pos;
 	}
 	
 	void ReadLeftOrRight(){

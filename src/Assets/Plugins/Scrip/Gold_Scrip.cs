@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Gold_Scrip : MonoBehaviour {
     //金币数组
-    private ArrayList floors;
+    private ArrayList jinbis;
     //是否吃到磁铁
     private bool citie = false;
     //吃磁铁节点
@@ -68,7 +68,7 @@ public class Gold_Scrip : MonoBehaviour {
     //当前创建碎片的数量
     private int blowCount = 0;
     //碎片使用完成
-    private bool bowOver = true;
+    private bool blowOver = true;
     //碎片对象
     private GameObject suipian;
     private float wantedHeight;
@@ -89,10 +89,10 @@ public class Gold_Scrip : MonoBehaviour {
         dusound = Resources.Load("duSound") as AudioClip;
         hurtSound = Resources.Load("shoushang") as AudioClip;
         Time.timeScale = 1;
-        floors = new ArrayList();
+        jinbis = new ArrayList();
         GameObject jinbi = GameObject.Find("jinbis");
         foreach (Transform item in jinbi.transform) {
-            floors.Add(item.gameObject);
+            jinbis.Add(item.gameObject);
         }
         arr = ToolXML.ReadFreeXml();
         citieTime = int.Parse(arr[2]) * 2;
@@ -111,24 +111,24 @@ public class Gold_Scrip : MonoBehaviour {
         pool = GameObject.Find("ObjectPool");
 	}
     //金币吸附效果方法
-    void Move(Transform jibinTransform) {
+    void Move(Transform jinbiTransform) {
         wantedHeight = transform.position.y;
-        currentHeight = jibinTransform.position.y;
+        currentHeight = jinbiTransform.position.y;
         wantedWidth = transform.position.x;
-        currentWidth = jibinTransform.position.x;
+        currentWidth = jinbiTransform.position.x;
         //高度变化
         currentHeight = Mathf.Lerp(currentHeight, wantedHeight, (3 * Time.deltaTime));
         currentWidth = Mathf.Lerp(currentWidth, wantedWidth, (3 * Time.deltaTime));
         //将高度赋给位置的移动
-        v = jibinTransform.position;
+        v = jinbiTransform.position;
         v.y = currentHeight;
         v.x = currentWidth;
-        jibinTransform.position = v;
+        jinbiTransform.position = v;
     }
     void LateUpdate() {
         //调用每个金币
         if (citie) {
-            foreach (GameObject jinbi in floors) {
+            foreach (GameObject jinbi in jinbis) {
                 //如果该金币存在，并且距离小于300
                 if (jinbi && Vector3.Distance(transform.position, jinbi.transform.position) < 300) {
                     Move(jinbi.transform);
@@ -188,7 +188,7 @@ public class Gold_Scrip : MonoBehaviour {
                 //销毁自身
                 Destroy(collider.gameObject);
                 colliderName = collider.GetComponent<tk2dSpriteAnimator>().CurrentClip.name;
-                if (!bowOver) {
+                if (!blowOver) {
                     StopCoroutine("WaitBlow");
                     foreach (Transform item in pool.transform) {
                         if (item.gameObject.activeSelf) {
@@ -295,7 +295,7 @@ public class Gold_Scrip : MonoBehaviour {
             dan++;
             jinbiCount += 5;
             collider.gameObject.SetActive(false);
-            if (!bowOver) {
+            if (!blowOver) {
                 StopCoroutine("WaitBlow");
                 foreach (Transform item in pool.transform) {
                     if (item.gameObject.activeSelf) {
@@ -346,7 +346,7 @@ public class Gold_Scrip : MonoBehaviour {
     }
     //协程创建碎片对象
     IEnumerator WaitBlow(string name) {
-        bowOver = false;
+        blowOver = false;
         while (blowCount < 14) {
             blowCount++;
             suipian = pool.transform.GetChild(blowCount).gameObject;
@@ -361,7 +361,7 @@ public class Gold_Scrip : MonoBehaviour {
             yield return 0;
         }
         blowCount = 0;
-        bowOver = true;
+        blowOver = true;
     }
     IEnumerator WaitCitie(float waitTime) {
         yield return new WaitForSeconds(waitTime);
