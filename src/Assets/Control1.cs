@@ -170,14 +170,14 @@ public class Control1 : MonoBehaviour {
 		starObj=GameObject.Find("stars");
 		//背景
 		backGround=GameObject.Find("bg3");
-		daojusPra=GameObject.Find("daojus");
+		daojusParent=GameObject.Find("daojus");
 		
 
 //加载道具
 		daojuNames=new List<string>(new string[]{"qiqiu","san","dunpai","citie","du"});
 			ranDaojus=new GameObject[5];
-			for(int index=0;index<5;index++){
-				ranDaojus[index]=Resources.Load(daojuNames[index]) as GameObject;;
+			for(int index=0;index<ranDaojus.Length;index++){
+				ranDaojus[index]=Resources.Load(daojuNames[index]) as GameObject;
 			}
 			
 			//加载音乐
@@ -305,7 +305,7 @@ public class Control1 : MonoBehaviour {
 			lostStarNum=lostStarNum+1;
 			GameObject star1;
 			star1=Instantiate(tempStars) as GameObject;
-			(star1.GetComponent<BoxCollider>()as BoxCollider).enabled=false;
+			star1.GetComponent<BoxCollider>().enabled=false;
 			star1.tag=null;
 			star1.GetComponent<tk2dSpriteAnimator>().Play("star" + Mathf.FloorToInt(Random.Range(1, 6)));
 			star1.transform.localScale=new Vector3(0.5f,0.5f,0.5f);
@@ -440,7 +440,6 @@ public class Control1 : MonoBehaviour {
 				}
 				lostStarNum=0;
 				
-			 	GameObject starCount = GameObject.Find("starCount");
 			 	starCount.GetComponent<tk2dTextMesh>().text=eatCount.ToString();
 			 	starCount.GetComponent<tk2dTextMesh>().maxChars=eatCount.ToString().Length;
 			 	starCount.GetComponent<tk2dTextMesh>().Commit();
@@ -517,7 +516,7 @@ public class Control1 : MonoBehaviour {
 	public tk2dTextMesh text2;
 	GameObject tempStar;//临时星星对象
 	GameObject AI;
-	GameObject daojusPra;
+	GameObject daojusParent;
 	
 	void InTheAir(){
 		role.transform.Translate(0,ySpeed*2,0);
@@ -526,18 +525,18 @@ public class Control1 : MonoBehaviour {
 						role_x=role.transform.localPosition.x;
 						if(floors.Count>0){
 							foreach(GameObject floor in floors){
-								if(Mathf.Abs((float)(role_x-floor.transform.localPosition.x))-(float)(role.renderer.bounds.extents.x)<(float)(floor.renderer.bounds.extents.x-40)){
+								if(Mathf.Abs(role_x-floor.transform.localPosition.x)-role.renderer.bounds.extents.x<floor.renderer.bounds.extents.x-40){
 									
 									role_bottom=role.transform.localPosition.y-role.renderer.bounds.extents.y;
 									floor_top=floor.transform.localPosition.y+floor.renderer.bounds.extents.y;
-									if(Mathf.Abs((float)(role_bottom-floor.transform.localPosition.y))<=floor.renderer.bounds.extents.y){
+									if(Mathf.Abs(role_bottom-floor.transform.localPosition.y)<=floor.renderer.bounds.extents.y){
 										moveStatus=MoveStatus.Ground;
-										role.transform.localPosition=new Vector3(role.transform.localPosition.x,(float)(floor_top+role.renderer.bounds.extents.y),role.transform.localPosition.z);
+										role.transform.localPosition=new Vector3(role.transform.localPosition.x,floor_top+role.renderer.bounds.extents.y,role.transform.localPosition.z);
 										ySpeed=0;
 										currentFloor=floor;
 										moveStatus=MoveStatus.Air;
 										
-										tk2dUIAudioManager.Instance.Play(jumpsound);;
+										tk2dUIAudioManager.Instance.Play(jumpsound);
 										ySpeed=12;
 										floors.Remove(floor);
 										
@@ -671,7 +670,7 @@ public class Control1 : MonoBehaviour {
 		if(refStates==0){
 			float tempPerCount=Random.value;
 			if(tempPerCount<=probabils[0,difficulty-1]){
-				int index=Mathf.FloorToInt(Random.Range(0,17));//星星组合取值
+				int index=Mathf.FloorToInt(Random.Range(0,tempStarsObjs.Length));//星星组合取值
 				
 				tempObj=tempStarsObjs[index];
 				
@@ -688,14 +687,14 @@ public class Control1 : MonoBehaviour {
 				tempStar.name=tempObj.name;
 				
 				//产生一个随机数，随机决定生成的临时墙靠左还是靠右分布
-				float test=Random.Range(-1,1);
-				if(test>=0){
-					test=1;
+				float side=Random.Range(-1,1);
+				if(side>=0){
+					side=1;
 				}else{
-					test=-1;
+					side=-1;
 				}
 				
-				tempStar_x=(585-tempWide[index])*test/2;
+				tempStar_x=(585-tempWide[index])*side/2;
 				
 				//设置随机数生成的临时墙的位置
 				tempStar.transform.position=new Vector3(-90+tempStar_x,starHight,0);
@@ -752,7 +751,7 @@ public class Control1 : MonoBehaviour {
 				newDaoju=Instantiate(daojuObj) as GameObject;
 			}
 			newDaoju.name=daojuObj.name;
-			newDaoju.transform.parent=daojusPra.transform;
+			newDaoju.transform.parent=daojusParent.transform;
 			newDaoju.transform.position=new Vector3(Mathf.FloorToInt(Random.Range(-300,300)),daojuHight,-1);
 			refStates=1;
 
@@ -805,7 +804,7 @@ public class Control1 : MonoBehaviour {
 			}
 		}
 		
-		foreach(Transform obj in daojusPra.transform){
+		foreach(Transform obj in daojusParent.transform){
 			if(transform.position.y-obj.transform.position.y>1000){
 				GameObjectPool.GetInstance().Return(obj.name,obj.gameObject);
 				obj.parent = starHide;
@@ -917,7 +916,6 @@ public class Control1 : MonoBehaviour {
 		qiu.SetActive(false);
 		moveSpeed=OldMoveSpeed;
 	}
-	// 步骤2. 创建协程
 	IEnumerator WaitHuoyan(float waitTime){
 		yield return new WaitForSeconds(waitTime);
 		daoju=false;
@@ -928,8 +926,8 @@ public class Control1 : MonoBehaviour {
 	
 	///////////////////////////////////////////////
 	private void addGold(int p){
-		int[] plan=new int[]{200,800,700,1000};
-		ToolXML.UpdateXml("jinbi",plan[p-1]);
+		int[] moneys=new int[]{200,800,700,1000};
+		ToolXML.UpdateXml("jinbi",moneys[p-1]);
 		chongzhi.SetActive(false);
 		Destroy(chongzhi.GetComponent<WinStyle>());
 		
