@@ -272,26 +272,26 @@ public class Control : MonoBehaviour
 		this.floors = new ArrayList();
 		this.vanishFloors = new ArrayList();
 		this.floorObjects = GameObject.Find("tiaobans");
-		foreach (Transform transform in this.floorObjects.transform)
+		foreach (Transform child in this.floorObjects.transform)
 		{
-			this.floors.Add(transform.gameObject);
-			if (transform.gameObject.tag == "hide" && int.Parse(transform.name) % 2 != 0)
+			this.floors.Add(child.gameObject);
+			if (child.gameObject.tag == "hide" && int.Parse(child.name) % 2 != 0)
 			{
-				this.floors.Remove(transform.gameObject);
+				this.floors.Remove(child.gameObject);
 			}
 		}
-		string[] array = ToolXML.ReadFreeXml();
-		this.minjie = float.Parse(array[5]);
-		this.guanka = float.Parse(array[6]);
+		string[] freeXml = ToolXML.ReadFreeXml();
+		this.minjie = float.Parse(freeXml[5]);
+		this.guanka = float.Parse(freeXml[6]);
 		this.xuanguan = ToolXML.ReadFreeXml()[7];
 	
 		
-		this.huojuCount = int.Parse(array[9]);
-		this.huoyanCount = int.Parse(array[11]);
-		this.daliwanCount = int.Parse(array[12]);
-		this.xingyunCount = int.Parse(array[3]);
-		this.qiuCount = int.Parse(array[13]);
-		this.timeCount = int.Parse(array[10]);
+		this.huojuCount = int.Parse(freeXml[9]);
+		this.huoyanCount = int.Parse(freeXml[11]);
+		this.daliwanCount = int.Parse(freeXml[12]);
+		this.xingyunCount = int.Parse(freeXml[3]);
+		this.qiuCount = int.Parse(freeXml[13]);
+		this.timeCount = int.Parse(freeXml[10]);
 		this.userArr = new int[]
 		{
 this.xingyunCount,
@@ -302,12 +302,12 @@ this.xingyunCount,
 		};
 		for (int i = 1; i <= 5; i++)
 		{
-			GameObject gameObject = GameObject.Find("daoju-" + i);
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.userArr[i - 1];
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+			GameObject daojuObj = GameObject.Find("daoju-" + i);
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.userArr[i - 1];
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 		}
-		this.daguan = array[8];
+		this.daguan = freeXml[8];
 		if (this.daguan == "1" && int.Parse(this.xuanguan) <= 17)
 		{
 			this.maxHigh = 3500f;
@@ -345,8 +345,7 @@ this.xingyunCount,
 		}
 		this.h = GameObject.Find("GameObject").transform.localScale.x;
 		Resources.UnloadUnusedAssets();
-		int num = UnityEngine.Random.Range(1, 6);
-		GameObject.Find("randPoint").GetComponent<tk2dSprite>().SetSprite("poin-" + num);
+		GameObject.Find("randPoint").GetComponent<tk2dSprite>().SetSprite("poin-" + UnityEngine.Random.Range(1, 6));
 		this.zanting = GameObject.Find("zanting");
 		this.compass = GameObject.Find("compass");
 		Resources.UnloadUnusedAssets();
@@ -444,9 +443,7 @@ this.xingyunCount,
 						playObj2.GetComponent<tk2dSprite>().SetSprite("new2");
 						playObj2.transform.parent = this.newPlay.transform;
 						playObj2.transform.localPosition = new Vector3(0f, -80f, -1f);
-						ArrayList huojuArray = this.beijing.GetComponent<PrefabBrick>().huojuArray;
-						GameObject gameObject = huojuArray[0] as GameObject;
-						gameObject.SetActive(true);
+						(this.beijing.GetComponent<PrefabBrick>().huojuArray[0] as GameObject).SetActive(true);
 					}
 					else if (this.NewOver == 2)
 					{
@@ -537,7 +534,7 @@ this.xingyunCount,
 								this.stars = (UnityEngine.Object.Instantiate(this.star3) as GameObject);
 							}
 							this.stars.transform.parent = GameObject.Find("rightDir").transform;
-							this.stars.transform.position = this.role.transform.position - new Vector3((float)UnityEngine.Random.Range(-35, 35), 60f, -1f);
+							this.stars.transform.position = this.role.transform.position - new Vector3(UnityEngine.Random.Range(-35, 35), 60f, -1f);
 							if (UnityEngine.Random.value > 0.5f)
 							{
 								this.stars.transform.localScale = new Vector3(0.5f, 0.5f, 0f);
@@ -618,40 +615,40 @@ this.xingyunCount,
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			float num = Input.acceleration.x;
-			if (num > 0.25f)
+			float inputXiang = Input.acceleration.x;
+			if (inputXiang > 0.25f)
 			{
-				num = 0.5f;
+				inputXiang = 0.5f;
 			}
-			else if (num < -0.25f)
+			else if (inputXiang < -0.25f)
 			{
-				num = -0.5f;
+				inputXiang = -0.5f;
 			}
-			else if (num > 0.1f && num <= 0.25f)
+			else if (inputXiang > 0.1f && inputXiang <= 0.25f)
 			{
-				num = 0.35f;
+				inputXiang = 0.35f;
 			}
-			else if (num < -0.1f && num >= -0.25f)
+			else if (inputXiang < -0.1f && inputXiang >= -0.25f)
 			{
-				num = -0.35f;
+				inputXiang = -0.35f;
 			}
-			else if (num > 0.08f)
+			else if (inputXiang > 0.08f)
 			{
-				num = 0.3f;
+				inputXiang = 0.3f;
 			}
-			else if (num < -0.08f)
+			else if (inputXiang < -0.08f)
 			{
-				num = -0.3f;
+				inputXiang = -0.3f;
 			}
-			if (num > 0.05f)
+			if (inputXiang > 0.05f)
 			{
-				this.role.transform.Translate(-this.moveSpeed * Time.smoothDeltaTime * num * 2f, 0f, 0f);
+				this.role.transform.Translate(-this.moveSpeed * Time.smoothDeltaTime * inputXiang * 2f, 0f, 0f);
 				base.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 				this.Dir = true;
 			}
-			else if (num < -0.05f)
+			else if (inputXiang < -0.05f)
 			{
-				this.role.transform.Translate(this.moveSpeed * Time.smoothDeltaTime * num * 2f, 0f, 0f);
+				this.role.transform.Translate(this.moveSpeed * Time.smoothDeltaTime * inputXiang * 2f, 0f, 0f);
 				base.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 				this.Dir = false;
 			}
@@ -692,29 +689,28 @@ this.xingyunCount,
 		this.role.transform.Translate(0f, this.ySpeed * 2f, 0f);
 		if (this.beijing.GetComponent<PrefabBrick>().pingheng)
 		{
-			foreach (Transform transform2 in this.floorObjects.transform)
+			foreach (Transform child in this.floorObjects.transform)
 			{
-				if (transform2.name == "fanping" && !this.floors.Contains(transform2.gameObject))
+				if (child.name == "fanping" && !this.floors.Contains(child.gameObject))
 				{
-					this.floors.Add(transform2.gameObject);
+					this.floors.Add(child.gameObject);
 				}
 			}
 		}
 		else
 		{
-			foreach (Transform transform3 in this.floorObjects.transform)
+			foreach (Transform child in this.floorObjects.transform)
 			{
-				if (transform3.name == "fanshu" && !this.floors.Contains(transform3.gameObject))
+				if (child.name == "fanshu" && !this.floors.Contains(child.gameObject))
 				{
-					this.floors.Add(transform3.gameObject);
+					this.floors.Add(child.gameObject);
 				}
 			}
 		}
 		if (this.tan)
 		{
 			this.tanhuang.transform.FindChild("tanban-1").Translate(Vector3.down * Time.deltaTime * 50f);
-			Vector3 localPosition = this.tanhuang.transform.FindChild("tanban-1").localPosition;
-			if (localPosition.y <= 20f)
+			if (this.tanhuang.transform.FindChild("tanban-1").localPosition.y <= 20f)
 			{
 				this.tan = false;
 			}
@@ -722,8 +718,7 @@ this.xingyunCount,
 		if (this.touch)
 		{
 			this.tagFloor.transform.Translate(Vector3.up * Time.deltaTime * 100f);
-			Vector3 position = this.tagFloor.transform.position;
-			if (position.y >= this.tagFloorPos.y)
+			if (this.tagFloor.transform.position.y >= this.tagFloorPos.y)
 			{
 				this.tagFloor.transform.position = this.tagFloorPos;
 				this.touch = false;
@@ -732,9 +727,8 @@ this.xingyunCount,
 		if (this.ySpeed <= 0f)
 		{
 			this.role_x = this.role.transform.localPosition.x;
-			foreach (GameObject gameObject2 in this.floors)
+			foreach (GameObject floor in this.floors)
 			{
-				GameObject floor = gameObject2;
 				if (!this.beijing.GetComponent<PrefabBrick>().pingheng)
 				{
 					if (floor.name == "fanping")
@@ -771,18 +765,18 @@ this.xingyunCount,
 						{
 							if (int.Parse(floor.name) % 2 == 0)
 							{
-								GameObject gameObject = GameObject.Find(int.Parse(floor.name) + 1 + "");
-								if (gameObject.tag == "chuansong")
+								GameObject pair = GameObject.Find(int.Parse(floor.name) + 1 + "");
+								if (pair.tag == "chuansong")
 								{
-									this.role.transform.position = gameObject.transform.position;
+									this.role.transform.position = pair.transform.position;
 								}
 							}
 							else
 							{
-								GameObject gameObject = GameObject.Find(int.Parse(floor.name) - 1 + "");
-								if (gameObject.tag == "chuansong")
+								GameObject pair = GameObject.Find(int.Parse(floor.name) - 1 + "");
+								if (pair.tag == "chuansong")
 								{
-									this.role.transform.position = gameObject.transform.position;
+									this.role.transform.position = pair.transform.position;
 								}
 							}
 						}
@@ -803,15 +797,15 @@ this.xingyunCount,
 						}
 						else if (floor.tag == "hide")
 						{
-							GameObject[] array = GameObject.FindGameObjectsWithTag("hide");
+							GameObject[] hides = GameObject.FindGameObjectsWithTag("hide");
 							if (int.Parse(floor.name) % 2 == 0)
 							{
-								tk2dSprite component = floor.transform.GetChild(0).GetComponent<tk2dSprite>();
-								if (component.CurrentSprite.name.Length == 6)
+								tk2dSprite sprite = floor.transform.GetChild(0).GetComponent<tk2dSprite>();
+								if (sprite.CurrentSprite.name.Length == 6)
 								{
-									this.oldSpriteName = component.CurrentSprite.name;
-									component.SetSprite(component.CurrentSprite.name + 0);
-									foreach (GameObject hiddenFloor in array)
+									this.oldSpriteName = sprite.CurrentSprite.name;
+									sprite.SetSprite(sprite.CurrentSprite.name + 0);
+									foreach (GameObject hiddenFloor in hides)
 									{
 										if (hiddenFloor.name == int.Parse(floor.name) + 1 + "")
 										{
@@ -822,13 +816,13 @@ this.xingyunCount,
 								}
 								else
 								{
-									component.SetSprite(this.oldSpriteName);
-									foreach (GameObject gameObject3 in array)
+									sprite.SetSprite(this.oldSpriteName);
+									foreach (GameObject hiddenFloor in hides)
 									{
-										if (gameObject3.name == int.Parse(floor.name) + 1 + "")
+										if (hiddenFloor.name == int.Parse(floor.name) + 1 + "")
 										{
-											gameObject3.renderer.enabled = false;
-											this.floors.Remove(gameObject3);
+											hiddenFloor.renderer.enabled = false;
+											this.floors.Remove(hiddenFloor);
 										}
 									}
 								}
@@ -866,11 +860,11 @@ this.xingyunCount,
 							}
 							else
 							{
-								tk2dSpriteAnimator anim11 = floor.AddComponent<tk2dSpriteAnimator>();
-								anim11.Library = (Resources.Load("DaojuSpriteAnimation", typeof(tk2dSpriteAnimation)) as tk2dSpriteAnimation);
-								anim11.Play("suilie");
+								tk2dSpriteAnimator anim = floor.AddComponent<tk2dSpriteAnimator>();
+								anim.Library = (Resources.Load("DaojuSpriteAnimation", typeof(tk2dSpriteAnimation)) as tk2dSpriteAnimation);
+								anim.Play("suilie");
 								tk2dUIAudioManager.Instance.Play(this.suiban);
-								anim11.AnimationCompleted = delegate(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
+								anim.AnimationCompleted = delegate(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
 								{
 									this.list.Remove(this.floorName);
 									this.floors.Remove(floor);
@@ -885,11 +879,11 @@ this.xingyunCount,
 						}
 						else if (floor.tag == "duanmu")
 						{
-							tk2dSpriteAnimator anim2 = floor.AddComponent<tk2dSpriteAnimator>();
-							anim2.Library = (Resources.Load("DaojuSpriteAnimation", typeof(tk2dSpriteAnimation)) as tk2dSpriteAnimation);
-							anim2.Play("duanmu");
+							tk2dSpriteAnimator anim = floor.AddComponent<tk2dSpriteAnimator>();
+							anim.Library = (Resources.Load("DaojuSpriteAnimation", typeof(tk2dSpriteAnimation)) as tk2dSpriteAnimation);
+							anim.Play("duanmu");
 							tk2dUIAudioManager.Instance.Play(this.suiban);
-							anim2.AnimationCompleted = delegate(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
+							anim.AnimationCompleted = delegate(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
 							{
 								this.floors.Remove(floor);
 								this.vanishFloors.Add(floor);
@@ -956,21 +950,20 @@ this.xingyunCount,
 			this.recover = false;
 			yield break;
 		}
-		GameObject[] arr = new GameObject[vanishFloors.Count];
-		arr[0] = (vanishFloors.ToArray()[0] as GameObject);
-		arr[0].SetActive(true);
-		this.floors.Add(arr[0]);
-		tk2dSprite sp = arr[0].GetComponent<tk2dSprite>();
+		GameObject floor = vanishFloors[0] as GameObject;
+		floor.SetActive(true);
+		this.floors.Add(floor);
+		tk2dSprite sp = floor.GetComponent<tk2dSprite>();
 		sp.Collection = (Resources.Load("PublicSpriteCollection", typeof(tk2dSpriteCollectionData)) as tk2dSpriteCollectionData);
-		if (arr[0].tag.Equals("lieban"))
+		if (floor.tag.Equals("lieban"))
 		{		
 			sp.SetSprite("lieban");
 		}
-		else if (arr[0].tag.Equals("duanmu"))
+		else if (floor.tag.Equals("duanmu"))
 		{
 			sp.SetSprite("duanmu");
 		}
-		vanishFloors.Remove(arr[0]);
+		vanishFloors.Remove(floor);
 		this.recover = false;
 	}
 	public void method_san()
@@ -999,15 +992,15 @@ this.xingyunCount,
 				base.StartCoroutine("waitTimeForDaoju", 3);
 			}
 
-			GameObject gameObject = GameObject.Find("daoju-3");
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.daliwanCount;
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+			GameObject daojuObj = GameObject.Find("daoju-3");
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.daliwanCount;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 			if (this.TextObj)
 			{
 				this.TextObj.transform.localScale = Vector3.one;
 			}
-			this.TextObj = gameObject.transform.GetChild(0).gameObject;
+			this.TextObj = daojuObj.transform.GetChild(0).gameObject;
 			this.action = 1;
 			ToolXML.UpdateFreeXml("daliwan", this.daliwanCount);
 			daojuClear();
@@ -1069,17 +1062,17 @@ this.xingyunCount,
 		this.timeFull.SetActive(true);
 		this.timeFull.GetComponent<tk2dSpriteAnimator>().Play("timeFull");
 		this.timeUp = true;
-		foreach (GameObject gameObject in this.vanishFloors)
+		foreach (GameObject floor in this.vanishFloors)
 		{
-			gameObject.SetActive(true);
-			this.floors.Add(gameObject);
-			tk2dSprite sp = gameObject.GetComponent<tk2dSprite>();
+			floor.SetActive(true);
+			this.floors.Add(floor);
+			tk2dSprite sp = floor.GetComponent<tk2dSprite>();
 			sp.Collection = (Resources.Load("PublicSpriteCollection", typeof(tk2dSpriteCollectionData)) as tk2dSpriteCollectionData);
-			if (gameObject.tag == "lieban")
+			if (floor.tag == "lieban")
 			{
 				sp.SetSprite("lieban");
 			}
-			else if (gameObject.tag == "duanmu")
+			else if (floor.tag == "duanmu")
 			{
 				sp.SetSprite("duanmu");
 			}
@@ -1110,15 +1103,15 @@ this.xingyunCount,
 				base.StartCoroutine("waitTimeForDaoju", 3);
 			}
 
-			GameObject gameObject = GameObject.Find("daoju-4");
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.timeCount;
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+			GameObject daojuObj = GameObject.Find("daoju-4");
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.timeCount;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 			if (this.TextObj)
 			{
 				this.TextObj.transform.localScale = Vector3.one;
 			}
-			this.TextObj = gameObject.transform.GetChild(0).gameObject;
+			this.TextObj = daojuObj.transform.GetChild(0).gameObject;
 			this.action = 1;
 			ToolXML.UpdateFreeXml("shijian", this.timeCount);
 			TimeToFull();
@@ -1153,15 +1146,15 @@ this.xingyunCount,
 				base.StartCoroutine("waitTimeForDaoju", 3);
 			}
 
-			GameObject gameObject = GameObject.Find("daoju-2");
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.huoyanCount;
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+			GameObject daojuObj = GameObject.Find("daoju-2");
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.huoyanCount;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 			if (this.TextObj)
 			{
 				this.TextObj.transform.localScale = Vector3.one;
 			}
-			this.TextObj = gameObject.transform.GetChild(0).gameObject;
+			this.TextObj = daojuObj.transform.GetChild(0).gameObject;
 			this.action = 1;
 			ToolXML.UpdateFreeXml("huoyan", this.huoyanCount);
 			daojuClear();
@@ -1201,7 +1194,7 @@ this.xingyunCount,
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				List<string> list = new List<string>
+				List<string> daojuList = new List<string>
 				{
 					"citie",
 					"san",
@@ -1209,11 +1202,11 @@ this.xingyunCount,
 					"dunpai"
 				};
 				int index = UnityEngine.Random.Range(0, 4);
-				GameObject original = Resources.Load(list[index]) as GameObject;
-				GameObject gameObject = UnityEngine.Object.Instantiate(original) as GameObject;
-				gameObject.transform.parent = GameObject.Find("test").transform;
-				gameObject.name = list[index];
-				gameObject.transform.localPosition = new Vector3((float)UnityEngine.Random.Range(0, 1028), UnityEngine.Random.Range(80f,maxHigh), 0f);
+				GameObject original = Resources.Load(daojuList[index]) as GameObject;
+				GameObject newDaoju = UnityEngine.Object.Instantiate(original) as GameObject;
+				newDaoju.transform.parent = GameObject.Find("test").transform;
+				newDaoju.name = daojuList[index];
+				newDaoju.transform.localPosition = new Vector3(UnityEngine.Random.Range(0, 1028), UnityEngine.Random.Range(80f,maxHigh), 0f);
 			}
 			if (NewOver == 0)
 			{
@@ -1223,15 +1216,15 @@ this.xingyunCount,
 			{
 				base.StartCoroutine("waitTimeForDaoju", 3);
 			}
-			GameObject gameObject2 = GameObject.Find("daoju-1");
-			gameObject2.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.xingyunCount;
-			gameObject2.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-			gameObject2.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+			GameObject daojuObj = GameObject.Find("daoju-1");
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.xingyunCount;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 			if (this.TextObj)
 			{
 				this.TextObj.transform.localScale = Vector3.one;
 			}
-			this.TextObj = gameObject2.transform.GetChild(0).gameObject;
+			this.TextObj = daojuObj.transform.GetChild(0).gameObject;
 			this.action = 1;
 			ToolXML.UpdateFreeXml("xingyun", this.xingyunCount);
 			Time.timeScale = 1f;
@@ -1308,15 +1301,15 @@ this.xingyunCount,
 				base.StartCoroutine("waitTimeForDaoju", 3);
 			}
 
-			GameObject gameObject = GameObject.Find("daoju-5");
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.qiuCount;
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-			gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+			GameObject daojuObj = GameObject.Find("daoju-5");
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.qiuCount;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+			daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 			if (this.TextObj)
 			{
 				this.TextObj.transform.localScale = Vector3.one;
 			}
-			this.TextObj = gameObject.transform.GetChild(0).gameObject;
+			this.TextObj = daojuObj.transform.GetChild(0).gameObject;
 			this.action = 1;
 			ToolXML.UpdateFreeXml("qiu", this.qiuCount);
 			Time.timeScale = 1f;
@@ -1347,74 +1340,74 @@ this.xingyunCount,
 				ToolXML.UpdateFreeXml("huoyan", 1);
 				this.huoyanCount++;
 				
-				GameObject gameObject = GameObject.Find("daoju-2");
-				gameObject.GetComponent<tk2dSprite>().SetSprite("huoyan");
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.huoyanCount;
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+				GameObject daojuObj = GameObject.Find("daoju-2");
+				daojuObj.GetComponent<tk2dSprite>().SetSprite("huoyan");
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.huoyanCount;
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 				if (this.TextObj)
 				{
 					this.TextObj.transform.localScale = Vector3.one;
 				}
-				this.TextObj = gameObject.transform.GetChild(0).gameObject;
+				this.TextObj = daojuObj.transform.GetChild(0).gameObject;
 				this.action = 1;
 				break;
 			case 2:
 				ToolXML.UpdateFreeXml("shijian", 1);
 				this.timeCount++;
-				gameObject = GameObject.Find("daoju-4");
-				gameObject.GetComponent<tk2dSprite>().SetSprite("TimeBiao");
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.timeCount;
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+				daojuObj = GameObject.Find("daoju-4");
+				daojuObj.GetComponent<tk2dSprite>().SetSprite("TimeBiao");
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.timeCount;
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 				if (this.TextObj)
 				{
 					this.TextObj.transform.localScale = Vector3.one;
 				}
-				this.TextObj = gameObject.transform.GetChild(0).gameObject;
+				this.TextObj = daojuObj.transform.GetChild(0).gameObject;
 				this.action = 1;
 				break;
 			case 3:
 				ToolXML.UpdateFreeXml("daliwan", 1);
 				this.daliwanCount++;
-				gameObject = GameObject.Find("daoju-3");
-				gameObject.GetComponent<tk2dSprite>().SetSprite("yao");
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.daliwanCount;
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+				daojuObj = GameObject.Find("daoju-3");
+				daojuObj.GetComponent<tk2dSprite>().SetSprite("yao");
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.daliwanCount;
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 				if (this.TextObj)
 				{
 					this.TextObj.transform.localScale = Vector3.one;
 				}
-				this.TextObj = gameObject.transform.GetChild(0).gameObject;
+				this.TextObj = daojuObj.transform.GetChild(0).gameObject;
 				this.action = 1;
 				break;
 			case 4:
 				ToolXML.UpdateFreeXml("xingyun", 1);
 				this.xingyunCount++;
-				gameObject = GameObject.Find("daoju-1");
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.xingyunCount;
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+				daojuObj = GameObject.Find("daoju-1");
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.xingyunCount;
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 				if (this.TextObj)
 				{
 					this.TextObj.transform.localScale = Vector3.one;
 				}
-				this.TextObj = gameObject.transform.GetChild(0).gameObject;
+				this.TextObj = daojuObj.transform.GetChild(0).gameObject;
 				this.action = 1;
 				break;
 			case 5:
 				ToolXML.UpdateFreeXml("qiu", 1);
 				this.qiuCount++;
-				gameObject = GameObject.Find("daoju-5");
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.qiuCount;
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
-				gameObject.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
+				daojuObj = GameObject.Find("daoju-5");
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "X" + this.qiuCount;
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().maxChars = 4;
+				daojuObj.transform.GetChild(0).GetComponent<tk2dTextMesh>().Commit();
 				if (this.TextObj)
 				{
 					this.TextObj.transform.localScale = Vector3.one;
 				}
-				this.TextObj = gameObject.transform.GetChild(0).gameObject;
+				this.TextObj = daojuObj.transform.GetChild(0).gameObject;
 				this.action = 1;
 				break;
 			}
@@ -1475,18 +1468,17 @@ this.xingyunCount,
 	}
 	private void addGold(int p)
 	{
-		int[] array = new int[]
+		int[] moneys = new int[]
 		{
 200,
 			800,
 			700,
 			1000
 		};
-		ToolXML.UpdateXml("jinbi", array[p - 1]);
+		ToolXML.UpdateXml("jinbi", moneys[p - 1]);
 		this.chongzhi.SetActive(false);
 		this.black.SetActive(false);
 		UnityEngine.Object.Destroy(this.chongzhi.GetComponent<WinStyle>());
-		int num = int.Parse(ToolXML.ReadXml("jinbi"));
 	}
 	private void Submit()
 	{
