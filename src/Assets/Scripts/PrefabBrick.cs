@@ -30,7 +30,7 @@ public class PrefabBrick : MonoBehaviour
 	private GameObject zuanshi;
 	private string xuanguan,guanka;
 	private bool moveyou=false,upover=false;
-	private int muban=0;
+	private int fanTurns=0;
 	public bool jianheng;
 	private GameObject beijing;
 	public GameObject new4,new5;
@@ -127,7 +127,7 @@ public class PrefabBrick : MonoBehaviour
 		pingheng = true;
 		baoshis = GameObject.FindGameObjectsWithTag ("coin");
 		if(fanshu.Count>0||fanping.Count>0||jianshu.Count>0||jianping.Count>0){
-			InvokeRepeating("voidMoment",2,2);
+			InvokeRepeating("startRotate",2,2);
 		}
 		Resources.UnloadUnusedAssets ();
 	}
@@ -223,8 +223,8 @@ public class PrefabBrick : MonoBehaviour
 				}
 				fanNext=fanPrevious+90;
 				if(fanping.Count>0){ 
-					muban++;
-					if(muban%2==0){
+					fanTurns++;
+					if(fanTurns%2==0){
 						pingheng=true;
 					}else{
 						pingheng=false;
@@ -274,7 +274,7 @@ public class PrefabBrick : MonoBehaviour
 			}
 		}
 	}
-	private void voidMoment(){
+	private void startRotate(){
 		fanCount++;
 		if(fanshu.Count>0||fanping.Count>0){
 			rotateOver=false;
@@ -543,16 +543,16 @@ public class PrefabBrick : MonoBehaviour
 					xianjings=Resources.Load("xianjing") as GameObject;
 				}
 				GameObject tiaoban_Init = GameObject.Find ("tiaobans"),
-						   pinpinbo = Resources.Load("adorn") as GameObject;
+						   adorn = Resources.Load("adorn") as GameObject;
 				if (daojuX != null) {
 					for (int i = 0; i < daojuX.Length; i++) {
 						List<string> daojuList = new List<string> (new string[] {"du","citie","san","compass","dunpai"});
 						int nub = Random.Range(0,5);
 						GameObject daojus = Resources.Load(daojuList[nub]) as GameObject;
-						GameObject san = Instantiate (daojus)as GameObject;
-						san.transform.parent = GameObject.Find("test").transform;
-						san.name = daojuList[nub];
-						san.transform.localPosition = new Vector3(float.Parse(daojuX[i]),float.Parse(daojuY[i]),0);
+						GameObject newDaoju = Instantiate (daojus)as GameObject;
+						newDaoju.transform.parent = GameObject.Find("test").transform;
+						newDaoju.name = daojuList[nub];
+						newDaoju.transform.localPosition = new Vector3(float.Parse(daojuX[i]),float.Parse(daojuY[i]),0);
 					}
 				}
 					if (guaiwuX [0] != null) {
@@ -597,7 +597,7 @@ public class PrefabBrick : MonoBehaviour
 							tiaoban.transform.localPosition = new Vector3(float.Parse(xArray[i]),float.Parse(yArray[i]), 5);
 							huojuPref (xArray [i], yArray [i], tiaoban);
 							if(daguan=="1"&&Random.value>0.2f){
-								GameObject muban=Instantiate(pinpinbo) as GameObject;
+								GameObject muban=Instantiate(adorn) as GameObject;
 								muban.transform.parent=tiaoban.transform;
 								int nub=Random.Range(1,6);
 								muban.GetComponent<tk2dSprite>().SetSprite(daguan+nub);
@@ -615,7 +615,7 @@ public class PrefabBrick : MonoBehaviour
 									muban3.transform.localPosition=new Vector3(Random.Range(-62,62),Random.Range(-9,2),-0.1f);
 								}
 							}else if(daguan=="2"&&Random.value>0.2f){
-								GameObject muban=Instantiate(pinpinbo) as GameObject;
+								GameObject muban=Instantiate(adorn) as GameObject;
 								muban.transform.parent=tiaoban.transform;
 								int nub=Random.Range(1,5);
 								muban.GetComponent<tk2dSprite>().SetSprite(daguan+nub);
@@ -627,7 +627,7 @@ public class PrefabBrick : MonoBehaviour
 									muban2.transform.localPosition=new Vector3(pos.x+muban.renderer.bounds.extents.x*2,pos.y,-0.1f);
 								}
 							}else if(daguan=="3"&&Random.value>0.2f){
-								GameObject muban=Instantiate(pinpinbo) as GameObject;
+								GameObject muban=Instantiate(adorn) as GameObject;
 								muban.transform.parent=tiaoban.transform;
 								int nub=Random.Range(1,6);
 								muban.GetComponent<tk2dSprite>().SetSprite(daguan+nub);
@@ -655,7 +655,7 @@ public class PrefabBrick : MonoBehaviour
 							tiaoban.transform.localPosition = new Vector3 (float.Parse (xiaobanX [i]), float.Parse (xiaobanY [i]), 5);
 							huojuPref (xiaobanX [i], xiaobanY [i], tiaoban);
 							if(daguan=="1"&&Random.value>0.2f){
-								GameObject muban=Instantiate(pinpinbo) as GameObject;
+								GameObject muban=Instantiate(adorn) as GameObject;
 								muban.transform.parent=tiaoban.transform;
 								int nub=Random.Range(1,6);
 								muban.GetComponent<tk2dSprite>().SetSprite(daguan+nub);
@@ -671,7 +671,7 @@ public class PrefabBrick : MonoBehaviour
 									muban2.transform.localPosition=new Vector3(pos.x,pos.y,-0.1f);
 								}
 							}else if(daguan=="2"&&Random.value>0.2f){
-								GameObject muban=Instantiate(pinpinbo) as GameObject;
+								GameObject muban=Instantiate(adorn) as GameObject;
 								muban.transform.parent=tiaoban.transform;
 								int nub=Random.Range(1,5);
 								muban.GetComponent<tk2dSprite>().SetSprite(daguan+nub);
@@ -680,7 +680,7 @@ public class PrefabBrick : MonoBehaviour
 									muban.transform.localPosition=new Vector3(pos.x,pos.y,-0.1f);
 								}
 							}else if(daguan=="3"&&Random.value>0.2f){
-								GameObject muban=Instantiate(pinpinbo) as GameObject;
+								GameObject muban=Instantiate(adorn) as GameObject;
 								muban.transform.parent=tiaoban.transform;
 								int nub=Random.Range(1,6);
 								muban.GetComponent<tk2dSprite>().SetSprite(daguan+nub);
@@ -911,7 +911,7 @@ public class PrefabBrick : MonoBehaviour
 							baoshi.transform.localPosition = new Vector3(float.Parse(jinbix[i]),float.Parse(jinbiy[i]), 5);
 						}
 					}
-					GameObject zuan =Instantiate(Resources.Load("zuanshi") as GameObject) as GameObject;
+					GameObject zuan =Instantiate(Resources.Load("zuanshi")) as GameObject;
 					zuan.transform.localPosition=new Vector3(zuanshiX,zuanshiY,4);				
 					zuan.transform.parent=GameObject.Find("zuanshi").transform;
 			}
