@@ -45,26 +45,26 @@ public class TranslatEffect : MonoBehaviour {
 					ToolXML.UpdateXml("xuanguan",1);
 					Loading.SetActive(true);
 					StartCoroutine("FadeScene");
-					GameObject bulid = GameObject.Find("g");
-					int game = int.Parse(ToolXML.ReadXml("xuanguan"));
-					int data = int.Parse(ToolXML.ReadXml("daguan"));
-					if (game > 1 && game<7) {
+					GameObject preview = GameObject.Find("g");
+					int xuanguan = int.Parse(ToolXML.ReadXml("xuanguan"));
+					int daguan = int.Parse(ToolXML.ReadXml("daguan"));
+					if (xuanguan > 1 && xuanguan<7) {
 						jump = 2;
-						string[,] floor = new string[3,5]{{"lieban","piaoyi","piaoban","fanban1","jianban1"},
+						string[,] floorNames = new string[3,5]{{"lieban","piaoyi","piaoban","fanban1","jianban1"},
 							{"fanban2","jianban2","tanban","youban","dianliu"},
 							{"chuansong","yunduo","hide","duanmu","xianjing"}};
-						bulid.transform.GetChild(0).GetComponent<tk2dSprite>().SetSprite("g" + data + "-" + game);
-						GameObject floors = Instantiate(Resources.Load(floor[data-1,game-2]))as GameObject;
-						floors.transform.parent = bulid.transform;
-						floors.transform.localScale = Vector3.one;
-						if (floor[data-1,game-2] == "dianliu")
-							floors.transform.localPosition = new Vector3(-150,-150);
+						preview.transform.GetChild(0).GetComponent<tk2dSprite>().SetSprite("g" + daguan + "-" + xuanguan);
+						GameObject floor = Instantiate(Resources.Load(floorNames[daguan-1,xuanguan-2]))as GameObject;
+						floor.transform.parent = preview.transform;
+						floor.transform.localScale = Vector3.one;
+						if (floorNames[daguan-1,xuanguan-2] == "dianliu")
+							floor.transform.localPosition = new Vector3(-150,-150);
 						else
-							floors.transform.localPosition = new Vector3(0,-150);
-						floors.AddComponent<FloorEff>();
+							floor.transform.localPosition = new Vector3(0,-150);
+						floor.AddComponent<FloorEff>();
 					}
 					else
-						bulid.SetActive(false);
+						preview.SetActive(false);
 				}
 
 			}

@@ -205,9 +205,9 @@ public class selectIndex : MonoBehaviour {
 					break;
 				}
 				Transform gridTran = GameObject.Find(tmp+"").transform;
-				GameObject hh = Instantiate(gift) as GameObject;
-				hh.transform.parent = gridTran;
-				hh.transform.localPosition = new Vector3(10,-11,-1.3f);
+				GameObject giftObj = Instantiate(gift) as GameObject;
+				giftObj.transform.parent = gridTran;
+				giftObj.transform.localPosition = new Vector3(10,-11,-1.3f);
 			}
 		}
 	}
@@ -465,21 +465,21 @@ public class selectIndex : MonoBehaviour {
 			Loading.SetActive(true);
 			StartCoroutine("FadeScene");
 			
-			GameObject gbjg = GameObject.Find("g");
+			GameObject preview = GameObject.Find("g");
 			if(int.Parse(obj.name) > 1 && int.Parse(obj.name) < 7)
 			{
 				jump = 2;
-				string[,] pass1= new string[,]{{"lieban","piaoyi","piaoban","fanban1","jianban1"},
+				string[,] floorNames= new string[,]{{"lieban","piaoyi","piaoban","fanban1","jianban1"},
 											   { "fanban2","jianban2","tanban", "youban", "dianliu"},
 											   {"chuansong","yunduo","hide","duanmu","xianjing"}
 											  };
 			
-				gbjg.transform.GetChild(0).GetComponent<tk2dSprite>().SetSprite("g"+daguan+"-" + int.Parse(obj.name));
-				GameObject floor = Instantiate(Resources.Load(pass1[int.Parse(daguan)-1,int.Parse(obj.name)-2])) as GameObject;
-				floor.transform.parent = gbjg.transform;
+				preview.transform.GetChild(0).GetComponent<tk2dSprite>().SetSprite("g"+daguan+"-" + int.Parse(obj.name));
+				GameObject floor = Instantiate(Resources.Load(floorNames[int.Parse(daguan)-1,int.Parse(obj.name)-2])) as GameObject;
+				floor.transform.parent = preview.transform;
 				floor.transform.localScale = Vector3.one*1.2f;
 				
-				if(pass1[int.Parse(daguan)-1,int.Parse(obj.name)-2] == "dianliu")
+				if(floorNames[int.Parse(daguan)-1,int.Parse(obj.name)-2] == "dianliu")
 				{
 					floor.transform.localPosition = new Vector3(-150,-135,0);
 				}
@@ -491,7 +491,7 @@ public class selectIndex : MonoBehaviour {
 			}
 			else
 			{
-				gbjg.SetActive(false);
+				preview.SetActive(false);
 			}
 			
 		}	
