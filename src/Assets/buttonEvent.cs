@@ -135,7 +135,7 @@ public class buttonEvent : MonoBehaviour {
                 jiNeng jn = new jiNeng();
                 jn.UpdateXml("jinbi", -goldArr[comand - 1]);
                 ToolXML.UpdateXml(shopArr[comand - 1], 1);
-                string[] jnu = jn.ReadXml();
+                jn.ReadXml();
                 //改变显示的金币数量
                 gold = int.Parse(GameObject.Find("userGold").GetComponent<tk2dTextMesh>().text);
                 userGold.transform.localScale = Vector3.zero * 0.2f;

@@ -24,7 +24,8 @@ public class ObjectLocked : MonoBehaviour
     private float curryTime = 1.0f;
     private Transform zuanshi;
     private Control control;
-    private Vector3 v;void Start() {
+    private Vector3 v;
+    void Start() {
         //当屏幕一直处于高亮允许状态
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         //得到主摄像机

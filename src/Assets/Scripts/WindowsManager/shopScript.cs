@@ -11,7 +11,7 @@ public class shopScript : MonoBehaviour
     private float speed;
     private float rate = 0.01f;
     //记录相对于父物体UI的偏移量
-    private float lcoalX;
+    private float localX;
     //记录通关情况
     private string guanka;
     //记录面是否是第一页
@@ -179,7 +179,7 @@ public class shopScript : MonoBehaviour
 
         moveUI = GameObject.Find("UI");
 
-        lcoalX = GameObject.Find("GameObject").transform.localScale.x;
+        localX = GameObject.Find("GameObject").transform.localScale.x;
 
         Time.timeScale = 1;
 
