@@ -6,8 +6,8 @@ using System;
 public class selectIndex : MonoBehaviour {
 //============================================================================
 	GameObject target;
-	GameObject brick;
-	GameObject wall;
+	GameObject tilePrefab;
+	GameObject tile;
 	string[] arr;
 	string[] xing;
 	int count;
@@ -53,7 +53,7 @@ public class selectIndex : MonoBehaviour {
 		
 		moveDiv = GameObject.Find("UI");
 		target = GameObject.Find("xiaoguan");
-		brick = Resources.Load("xiaoguan") as GameObject;
+		tilePrefab = Resources.Load("xiaoguan") as GameObject;
 		
 		GameObject.Find("page1").GetComponent<tk2dSprite>().color = Color.black;
 		
@@ -61,11 +61,11 @@ public class selectIndex : MonoBehaviour {
 		{
 			for(float j=-50;j<=25;j=j+35)
 			{
-				wall = Instantiate(brick)as GameObject;
-				wall.name =++count + "";
+				tile = Instantiate(tilePrefab)as GameObject;
+				tile.name =++count + "";
 				
 				GameObject.Find("text").name = "text" + count;
-				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().text = wall.name;
+				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().text = tile.name;
 				
 				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().maxChars = 2;
 				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().Commit();
@@ -82,9 +82,9 @@ public class selectIndex : MonoBehaviour {
 						GameObject.Find("xing" + count + "_" + p).transform.localPosition += new Vector3(0,0,-1);  
 					}
 				}
-				wall.GetComponent<tk2dUIItem>().sendMessageTarget = GameObject.Find("xiaoguan");
-				wall.transform.parent = target.transform;
-				wall.transform.localPosition = new Vector3(j,i,0);
+				tile.GetComponent<tk2dUIItem>().sendMessageTarget = GameObject.Find("xiaoguan");
+				tile.transform.parent = target.transform;
+				tile.transform.localPosition = new Vector3(j,i,0);
 				
 			}
 		}
@@ -92,11 +92,11 @@ public class selectIndex : MonoBehaviour {
 		{
 			for(float j=70;j<=145;j=j+35)
 			{
-				wall = Instantiate(brick)as GameObject;
-				wall.name =++count + "";
+				tile = Instantiate(tilePrefab)as GameObject;
+				tile.name =++count + "";
 				
 				GameObject.Find("text").name = "text" + count;
-				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().text = wall.name;
+				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().text = tile.name;
 				
 				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().maxChars = 2;
 				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().Commit();
@@ -113,10 +113,10 @@ public class selectIndex : MonoBehaviour {
 						GameObject.Find("xing" + count + "_" + p).transform.localPosition += new Vector3(0,0,-1); 
 					}
 				}
-				wall.GetComponent<tk2dUIItem>().sendMessageTarget = GameObject.Find("xiaoguan");  
+				tile.GetComponent<tk2dUIItem>().sendMessageTarget = GameObject.Find("xiaoguan");  
 				
-				wall.transform.parent = target.transform;
-				wall.transform.localPosition = new Vector3(j,i,0);
+				tile.transform.parent = target.transform;
+				tile.transform.localPosition = new Vector3(j,i,0);
 				
 			}
 		}
@@ -125,11 +125,11 @@ public class selectIndex : MonoBehaviour {
 		{
 			for(float j=190;j<=260;j=j+35)
 			{
-				wall = Instantiate(brick)as GameObject;
-				wall.name =++count + "";
+				tile = Instantiate(tilePrefab)as GameObject;
+				tile.name =++count + "";
 				
 				GameObject.Find("text").name = "text" + count;
-				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().text = wall.name;
+				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().text = tile.name;
 				
 				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().maxChars = 2;
 				GameObject.Find("text" + count).GetComponent<tk2dTextMesh>().Commit();
@@ -146,15 +146,15 @@ public class selectIndex : MonoBehaviour {
 						GameObject.Find("xing" + count + "_" + p).transform.localPosition += new Vector3(0,0,-1);  
 					}
 				}
-				wall.GetComponent<tk2dUIItem>().sendMessageTarget = GameObject.Find("xiaoguan");  
+				tile.GetComponent<tk2dUIItem>().sendMessageTarget = GameObject.Find("xiaoguan");  
 				
-				wall.transform.parent = target.transform;
-				wall.transform.localPosition = new Vector3(j,i,0);
+				tile.transform.parent = target.transform;
+				tile.transform.localPosition = new Vector3(j,i,0);
 				
 				if(count > 25)
 				{
 					
-					Destroy(wall);
+					Destroy(tile);
 				}
 				
 			}
