@@ -30,6 +30,20 @@ public class SaveTests : Game
 	}
 
 	[Fact]
+	public void AStartOnAnotherDayResetsTheDailyCount()
+	{
+		Boot();
+		Set("gameNub", 0);
+		Host.Reset(dir);
+		Boot();
+		Assert.Equal("0", Save("gameNub"));
+		Set("time", DateTime.Now.AddMonths(-1));
+		Host.Reset(dir);
+		Boot();
+		Assert.Equal("1", Save("gameNub"));
+	}
+
+	[Fact]
 	public void EnergyComesBackOnePointPerWholeQuarterHourUpToSix()
 	{
 		Boot();

@@ -188,7 +188,7 @@ public class FontTransform : MonoBehaviour {
         {
             ToolXML.UpdatePower();
             DateTime time = Convert.ToDateTime(ToolXML.ReadXml("time"));
-            if (AndroidTools.GetNetUntils.getCurrTime().Day != time.Day || ToolXML.ReadXml("gameNub") == "2")
+            if (AndroidTools.GetNetUntils.getCurrTime().Date != time.Date || ToolXML.ReadXml("gameNub") == "2")
             {
                 ToolXML.UpdateFreeXml("gameNub", 1);
             }
