@@ -80,6 +80,7 @@ public class SurvivalTests : LevelGame
 	public void TheRoleBouncesOffPlatformsAndCountsTheStarsItPicksUp()
 	{
 		Survival();
+		Touch(Instantiate("citie"));
 		float top = 0;
 		for (int i = 0; i < 100; i++) { Host.Frame(); top = Mathf.Abs(role.transform.position.y) > top ? role.transform.position.y : top; }
 		Assert.True(top > 200);

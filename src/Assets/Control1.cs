@@ -146,7 +146,7 @@ public class Control1 : MonoBehaviour {
 	
 	private GameObject bgGrounds;
 	private GameObject[] tempStarsObjs;
-	private GameObject[] starObjs;
+	private GameObject[] starObjs = new GameObject[0];
 	private GameObject starObj;
 	
 	private int indexDaoju;

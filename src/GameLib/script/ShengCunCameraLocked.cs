@@ -28,13 +28,13 @@ public class ShengCunCameraLocked : MonoBehaviour {
 	
 	// Update is called once per frame
 	void LateUpdate () {
+		if (!target) {
+			return ;
+		}
 		if (height<target.transform.localPosition.y) {
 			height = target.transform.localPosition.y;
 		}
 
-		if (!target) {
-			return ;
-		}
 		v=target.localPosition;
 		if (v.x > 330) {
 			target.transform.localPosition = new Vector3(-330,target.transform.localPosition.y,-1);
