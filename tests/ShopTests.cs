@@ -215,9 +215,12 @@ public class ShopTests : Game
 		Assert.Equal(new[] { "120", "2" }, new[] { Save("jinbi"), Save("xingyun") });
 		Assert.Equal("2", Shown("xingyunText"));
 		Assert.Equal("120", Shown("userGold"));
+		Host.Frames(30);
 		shop.SendMessage("shijianDown");
 		Host.Frame();
 		Assert.Equal("50", Shown("userGold"));
+		Host.Frame();
+		Assert.True(GameObject.Find("userGold").transform.localScale.x < 0.05f);
 		shop.SendMessage("qiuDown");
 		Host.Frame();
 		Assert.True(props.lackGold.activeSelf);

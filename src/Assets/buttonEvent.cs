@@ -125,6 +125,7 @@ public class buttonEvent : MonoBehaviour {
             {
                 userGold.transform.localScale = Vector3.one;
                 action = 0;
+                rate = 0.01f;
             }
         }
         if (comand!=0)
@@ -180,7 +181,7 @@ public class buttonEvent : MonoBehaviour {
                         {
                             t.gameObject.SetActive(false);
                         }
-                        StopCoroutine("CountDown");
+                        CancelInvoke("CountDown");
                     }
                 }
             }
@@ -579,7 +580,7 @@ public class buttonEvent : MonoBehaviour {
                 {
                     t.gameObject.SetActive(false);
                 }
-                StopCoroutine("CountDown");
+                CancelInvoke("CountDown");
             }
             AndroidTools.GetNetUntils.AppResume();
             UnityEngine.Debug.Log("AppResume");

@@ -68,6 +68,7 @@ namespace UnityEngine
 		public void StopAllCoroutines() => Host.StopCoroutines(this, null);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Host.invokes.Add(new Host.Repeat { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
+		public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(r => r.owner == this && r.method == methodName);
 		public static void print(object message) => Debug.Log(message);
 	}
 

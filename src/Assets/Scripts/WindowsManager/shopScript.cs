@@ -314,7 +314,7 @@ public class shopScript : MonoBehaviour
                             child.gameObject.SetActive(false);
                         }
 
-                        StopCoroutine("CountDown");
+                        CancelInvoke("CountDown");
                     }
                 }
             }
@@ -970,7 +970,7 @@ public class shopScript : MonoBehaviour
                     child.gameObject.SetActive(false);
                 }
 
-                StopCoroutine("CountDown");
+                CancelInvoke("CountDown");
             }
             AndroidTools.GetNetUntils.AppResume();
             Debug.Log("AppResume");
