@@ -32,6 +32,7 @@ public class Index1 : MonoBehaviour
     public GameObject openLibao;
     string pass = "";
     int popState = 0;
+    Vector3 popPos;
     void Start()
     {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -83,6 +84,7 @@ public class Index1 : MonoBehaviour
             GameObject.Find("shop").GetComponent<tk2dSlicedSprite>().SetSprite("UI-6");
         }
 
+        popPos = pop.transform.localPosition;
         if (PlayerPrefs.GetInt("shop") == 0 && int.Parse(guanka) > 0)
         {
             PlayerPrefs.SetInt("shop", 1);
@@ -121,6 +123,7 @@ public class Index1 : MonoBehaviour
             {
                 pop.transform.localScale = Vector3.one;
                 popState = 3;
+                rate = 0.01f;
             }
         }else if(popState == 3){
             pop.transform.Translate(Vector3.up * 0.5f);
@@ -164,6 +167,7 @@ public class Index1 : MonoBehaviour
             Destroy(openLibao.GetComponent<WinStyle>());
             pop.SetActive(true);
             pop.GetComponent<tk2dSprite>().SetSprite("libao2");
+            pop.transform.localPosition = popPos;
             popState = 1;
             StartCoroutine("WaitAndPrint", 2);
             if (AndroidTools.GetNetUntils.isConnect())
