@@ -62,6 +62,7 @@ public class LevelTests : LevelGame
 		role.transform.position = new Vector3(1300, 2000, 0);
 		Host.Frame();
 		Assert.Equal(new Vector3(0, 2000, 1), role.transform.localPosition);
+		Assert.InRange(cam.transform.position.x, 350, 950);
 		Assert.Equal(1390, cam.transform.position.y);
 	}
 
@@ -80,9 +81,11 @@ public class LevelTests : LevelGame
 		Host.Press(KeyCode.A);
 		Host.Frames(10);
 		Assert.True(role.transform.position.x < x);
+		float y = role.transform.position.y;
 		Host.Press(KeyCode.Mouse0);
 		Host.Frame();
 		Assert.Equal(1, control.jumpCount);
+		Assert.True(role.transform.position.y > y);
 		Host.Frames(5);
 		Assert.True(control.smoke.transform.localScale.x > 0);
 		Assert.True(control.smoke.GetComponent<tk2dSprite>().color.a < 1);
@@ -100,8 +103,14 @@ public class LevelTests : LevelGame
 		Assert.True(LandOn(lieban));
 		Assert.Equal("lieban2", lieban.GetComponent<tk2dSprite>().CurrentSprite.name);
 		Assert.True(LandOn(lieban));
-		Host.Frames(2);
+		var other = Floor("lieban2");
+		role.transform.localPosition = other.transform.localPosition + new Vector3(0, 30, 0);
+		control.ySpeed = 0;
+		Host.Frame();
 		Assert.False(lieban.activeSelf);
+		Assert.True(LandOn(other));
+		Host.Frames(2);
+		Assert.False(other.activeSelf);
 		Assert.True(LandOn(Floor("tiaoban1")));
 		Host.Frames(160);
 		Assert.True(lieban.activeSelf);
@@ -170,6 +179,11 @@ public class PickupTests : LevelGame
 		Touch(bullet);
 		Assert.Equal(8, gold.jinbiCount);
 		Assert.False(bullet.activeSelf);
+		Host.Frames(3);
+		Assert.True(gold.shoushang.transform.localScale.x < 1.1f);
+		Touch(Thing("dan2", "dan"));
+		Host.Frames(20);
+		Assert.Equal(14, GameObject.Find("ObjectPool").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 		Touch(Thing("qiu", "qiu"));
 		Assert.True(control.qiu.activeSelf);
 		Assert.Equal("0", Save("qiu"));
@@ -255,6 +269,7 @@ public class PropTests : LevelGame
 		Assert.True(control.huoyan.activeSelf);
 		Assert.Equal("0", Save("huoyan"));
 		Assert.Equal("X0", GameObject.Find("daoju-2").transform.GetChild(0).GetComponent<tk2dTextMesh>().shownText);
+		Host.Frames(40);
 		role.SendMessage("method_huoyan");
 		Assert.True(control.daojuPay.activeSelf);
 		Assert.Equal(0, Time.timeScale);
@@ -263,6 +278,8 @@ public class PropTests : LevelGame
 		Assert.Equal("X1", GameObject.Find("daoju-2").transform.GetChild(0).GetComponent<tk2dTextMesh>().shownText);
 		Assert.False(control.daojuPay.activeSelf);
 		Assert.Equal(1, Time.timeScale);
+		Host.Frame();
+		Assert.True(GameObject.Find("daoju-2").transform.GetChild(0).localScale.x < 1.05f);
 		Set("jinbi", 10);
 		role.SendMessage("method_huoyan");
 		role.SendMessage("method_huoyan");

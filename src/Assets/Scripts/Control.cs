@@ -591,6 +591,7 @@ this.xingyunCount,
 			{
 				this.TextObj.transform.localScale = Vector3.one;
 				this.action = 0;
+				this.rate = 0.01f;
 			}
 		}
 		if (this.yinyue != "0")
@@ -680,7 +681,7 @@ this.xingyunCount,
 		{
 			ySpeed = 8;
 			jumpCount++;
-			smoke.transform.position = role.transform.position -= new Vector3(0,40,0);
+			smoke.transform.position = role.transform.position - new Vector3(0,40,0);
 			this.smoke.transform.localScale = Vector3.zero;
 			smoke.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
 			smoke.GetComponent<SmokeEff>().sealdA = 1.0f;
@@ -866,7 +867,7 @@ this.xingyunCount,
 								tk2dUIAudioManager.Instance.Play(this.suiban);
 								anim.AnimationCompleted = delegate(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
 								{
-									this.list.Remove(this.floorName);
+									this.list.Remove(floor.name);
 									this.floors.Remove(floor);
 									this.vanishFloors.Add(floor);
 									floor.SetActive(false);

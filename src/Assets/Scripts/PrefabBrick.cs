@@ -933,7 +933,7 @@ public class PrefabBrick : MonoBehaviour
 			}
 		}
 	}
-	public void iterator(XmlElement xml,string str,string[] x,string[] y){
+	public void iterator(XmlElement xml,string str,ref string[] x,ref string[] y){
 		if(xml.Name==str){
 			foreach(XmlElement xml1 in xml.ChildNodes){
 				if(xml1.Name=="x"){

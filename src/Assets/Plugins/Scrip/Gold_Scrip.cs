@@ -164,6 +164,7 @@ public class Gold_Scrip : MonoBehaviour {
             if (shoushang.transform.localScale.x < 1) {
                 shoushang.transform.localScale = Vector3.one;
                 hurtState = 3;
+                rate = 0;
             }
         }else if (hurtState == 3) {
             shoushang.transform.Translate(Vector3.up * Time.deltaTime * 100);
@@ -347,6 +348,7 @@ public class Gold_Scrip : MonoBehaviour {
     //协程创建碎片对象
     IEnumerator WaitBlow(string name) {
         blowOver = false;
+        blowCount = 0;
         while (blowCount < 14) {
             blowCount++;
             suipian = pool.transform.GetChild(blowCount).gameObject;

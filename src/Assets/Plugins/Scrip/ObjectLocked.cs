@@ -104,7 +104,7 @@ public class ObjectLocked : MonoBehaviour
                             target.transform.localPosition = new Vector3(rightFrame, target.transform.localPosition.y, 1);
                         }
                         //摄像机的x限制在350到950之间
-                        else if (v.x <= 350)
+                        if (v.x <= 350)
                         {
                             v.x = 350;
                         }
